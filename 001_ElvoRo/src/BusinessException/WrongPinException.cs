@@ -1,0 +1,8 @@
+namespace ElvoRo.BusinessException;
+
+/// <summary>
+/// Signals a rejected PIN.
+/// </summary>
+public class WrongPinException : Exception
+{
+}

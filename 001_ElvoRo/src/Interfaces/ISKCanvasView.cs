@@ -1,0 +1,9 @@
+namespace ElvoRo.Interfaces;
+
+/// <summary>
+/// Requests a redraw of the canvas.
+/// </summary>
+public interface ISKCanvasView
+{
+    void InvalidateSurface();
+}

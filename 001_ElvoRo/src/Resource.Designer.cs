@@ -1,0 +1,8 @@
+#pragma warning disable 1591
+
+namespace ElvoRo {
+
+    public partial class Resource : global::_Microsoft.Android.Resource.Designer.Resource {
+    }
+}
+#pragma warning restore 1591

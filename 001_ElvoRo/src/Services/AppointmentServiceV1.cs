@@ -1,0 +1,108 @@
+using ElvoRo.Interfaces;
+using ElvoRo.Models;
+using ElvoRo.Entities;
+using Common.Interfaces;
+
+namespace ElvoRo.Services;
+
+/// <summary>
+/// Reads appointments from the V1 entities. Each result carries a branch address taken from the
+/// branch service.
+/// </summary>
+public class AppointmentServiceV1 : IAppointmentService
+{
+    private readonly IMapperService _mapperService;
+    private readonly Func<IBranchService> _branchServiceFactory; // IBranchService and IAppointmentService have a circular dependency. Therefore, a Func is used to break the circular dependency.
+
+    public AppointmentServiceV1(IMapperService mapperService, Func<IBranchService> branchServiceFactory)
+    {
+        _mapperService = mapperService;
+        _branchServiceFactory = branchServiceFactory;
+    }
+
+    public async Task<Appointment> GetAppointmentAsync(IUnitOfWork unitOfWork, Guid appointmentId)
+    {
+        AppointmentEntity appointmentEntity = await unitOfWork.Repository<AppointmentEntity>().GetAsync(appointmentId);
+        Appointment mappedAppointment = _mapperService.Map<Appointment>(appointmentEntity);
+        // A single appointment gets the long address. The list methods below use the short one.
+        mappedAppointment.Address = await _branchServiceFactory().GetLongAddressAsync(unitOfWork, mappedAppointment.BranchId);
+
+        return mappedAppointment;
+    }
+
+    public async Task<IList<Appointment>> GetNextAppointmentsAsync(IUnitOfWork unitOfWork, DateTime utcNow)
+    {
+        List<Appointment> appointments = [];
+        // Holds addresses for this call only, so each branch is looked up once even when many
+        // appointments share it.
+        Dictionary<Guid, string> branchAddresses = [];
+
+        // An appointment starting exactly at utcNow counts as upcoming. History takes only those
+        // strictly before it, so no appointment shows up in both lists. Soonest comes first.
+        IEnumerable<AppointmentEntity> appointmentEntities = (await unitOfWork.Repository<AppointmentEntity>().GetAllAsync(x => x.Start >= utcNow)).OrderBy(x => x.Start);
+        foreach (AppointmentEntity entity in appointmentEntities)
+        {
+            Appointment appointment = _mapperService.Map<Appointment>(entity);
+            appointment.Address = await GetBranchAddress(unitOfWork, entity.BranchId, branchAddresses); ;
+            appointments.Add(appointment);
+        }
+
+        return appointments;
+    }
+
+    public async Task<IList<Appointment>> GetAppointmentsHistoryAsync(IUnitOfWork unitOfWork, DateTime utcNow)
+    {
+        List<Appointment> appointments = [];
+        Dictionary<Guid, string> branchAddresses = [];
+
+        // Newest past appointment comes first.
+        IOrderedEnumerable<AppointmentEntity> appointmentEntities = (await unitOfWork.Repository<AppointmentEntity>().GetAllAsync(x => x.Start < utcNow)).OrderByDescending(x => x.Start);
+        foreach (AppointmentEntity entity in appointmentEntities)
+        {
+            Appointment appointment = _mapperService.Map<Appointment>(entity);
+            appointment.Address = await GetBranchAddress(unitOfWork, entity.BranchId, branchAddresses); ;
+            appointments.Add(appointment);
+        }
+
+        return appointments;
+    }
+
+    public async Task<bool> GetBookAppointmentVisibilityAsync(IUnitOfWork unitOfWork)
+    {
+        // With no customer row there is no branch to check, so booking stays hidden.
+        CustomerEntity? customer = await unitOfWork.Repository<CustomerEntity>().GetSingleOrDefaultAsync(x => true);
+        if (customer == null)
+        {
+            return false;
+        }
+
+        BranchEntity branch = await unitOfWork.Repository<BranchEntity>().GetAsync(customer.BranchId);
+        if (branch == null)
+        {
+            return false;
+        }
+
+        //Appointment booking is only available if the branch has an appointment type of 'HC' or 'JIRA_INSTANT' (Appointment types of 'DATEV' and 'JIRA_SALM')
+        return branch.AppointmentType == Entities.SubEntities.AppointmentType.HC ||
+               branch.AppointmentType == Entities.SubEntities.AppointmentType.JIRA_INSTANT;
+    }
+
+    /// <summary>
+    /// Returns the stored address for a branch already seen. Otherwise it fetches the short address
+    /// and stores it. An empty address is stored too, so it is not fetched again within the same
+    /// list.
+    /// </summary>
+    private async Task<string> GetBranchAddress(IUnitOfWork unitOfWork, Guid branchId, Dictionary<Guid, string> branchAddresses)
+    {
+        if (branchAddresses.TryGetValue(branchId, out string scheduledBranchAddress))
+        {
+            return scheduledBranchAddress;
+        }
+        else
+        {
+            string branchAddress = await _branchServiceFactory().GetShortAddressAsync(unitOfWork, branchId);
+            branchAddresses.Add(branchId, branchAddress);
+            return branchAddress;
+        }
+    }
+}

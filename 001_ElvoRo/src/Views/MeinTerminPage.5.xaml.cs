@@ -1,0 +1,10 @@
+using ElvoRo.ViewModels;
+using ElvoRo.Models;
+using Microsoft.Maui.Controls;
+
+namespace ElvoRo.Views;
+
+[QueryProperty(nameof(AppointmentId), "appointmentId")]
+public partial class MeinTerminPage : BaseContentPage<MeinTerminViewModel>
+{
+}

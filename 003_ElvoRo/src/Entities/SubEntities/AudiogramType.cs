@@ -1,0 +1,12 @@
+using System.ComponentModel;
+
+namespace ElvoRo.Entities.SubEntities
+{
+    public enum AudiogramType
+    {
+        [Description("Luftleitung")]
+        AirConduction,
+        [Description("Knochenleitung")]
+        BoneConduction
+    }
+}

@@ -1,0 +1,12 @@
+using System.ComponentModel;
+
+namespace ElvoRo.Entities.SubEntities
+{
+    public enum DoctorType
+    {
+        [Description("HNO Arzt")]
+        EarDoctor,
+        [Description("Augenarzt")]
+        EyeDoctor
+    }
+}

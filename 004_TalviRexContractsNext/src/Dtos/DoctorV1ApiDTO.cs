@@ -1,0 +1,37 @@
+using System;
+using TalviRex.Contracts.Next.Dtos.SubDtos;
+using TalviRex.Contracts.Next.Interfaces;
+
+namespace TalviRex.Contracts.Next.Dtos
+{
+    /// <summary>
+    /// Doctor as returned by the service; carries the same fields as the create payload, including
+    /// the Id the caller chose.
+    /// </summary>
+    public class DoctorV1ApiDTO : IObjectWithId
+    {
+        #region Members
+
+        /// <summary>
+        /// Gets or sets the Id
+        /// </summary>
+        public Guid Id { get; set; }
+
+        /// <summary>
+        /// Gets or sets the Name
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Gets or sets the Communication
+        /// </summary>
+        public BusinessCommunicationV1ApiDTO Communication { get; set; }
+
+        /// <summary>
+        /// Gets or sets the Address
+        /// </summary>
+        public AddressV1ApiDTO Address { get; set; }
+
+        #endregion
+    }
+}

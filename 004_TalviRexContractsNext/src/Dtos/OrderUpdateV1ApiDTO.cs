@@ -1,0 +1,60 @@
+using System;
+
+namespace TalviRex.Contracts.Next.Dtos
+{
+    /// <summary>
+    /// Update order version 1
+    /// </summary>
+    public class OrderUpdateV1ApiDTO
+    {
+        /// <summary>
+        /// Customer identifier
+        /// </summary
+        public Guid CustomerId { get; set; }
+
+        /// <summary>
+        /// Title
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
+        /// Description
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// OrderNumber
+        /// </summary>
+        public string OrderNumber { get; set; }
+
+        /// <summary>
+        /// CreatedAt
+        /// </summary>
+        public DateTime CreatedAt { get; set; }
+
+        /// <summary>
+        /// IsCompleted
+        /// </summary>
+        public bool IsCompleted { get; set; }
+
+        /// <summary>
+        /// Status text
+        /// </summary>
+        public string StatusText { set; get; }
+
+        /// <summary>
+        /// Status note
+        /// </summary>
+        public string StatusNote { set; get; }
+
+        /// <summary>
+        /// Status date
+        /// </summary>
+        public DateTime? StatusDate { set; get; }
+
+        /// <summary>
+        /// Status icon
+        /// </summary>
+        public int? StatusIcon { set; get; }
+    }
+}

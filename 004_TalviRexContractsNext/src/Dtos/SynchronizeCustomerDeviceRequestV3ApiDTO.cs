@@ -1,0 +1,39 @@
+using TalviRex.Contracts.Next.Interfaces;
+using TalviRex.Contracts.Next.Validation;
+using System;
+using System.Collections.Generic;
+
+namespace TalviRex.Contracts.Next.Dtos
+{
+    /// <summary>
+    /// Synchronize customer device request version 3
+    /// </summary>
+    public class SynchronizeCustomerDeviceRequestV3ApiDTO
+    {
+        /// <summary>
+        /// Last sync from server to app
+        /// </summary>
+        [IsUtcDateTime]
+        public DateTime DeviceLastSyncFromServer { get; set; }
+
+        /// <summary>
+        /// Device identifier not customer identifier
+        /// </summary>
+        public Guid DeviceId { get; set; }
+
+        /// <summary>
+        /// Device changes
+        /// </summary>
+        public DeviceUpdateV2ApiDTO DeviceChanges { get; set; }
+
+        /// <summary>
+        /// Customer message changes
+        /// </summary>
+        public List<MessageCreateV1ApiDTO> CustomerMessageChanges { get; set; }
+
+        /// <summary>
+        /// Customer metadata changes
+        /// </summary>
+        public List<MessageUpdateCustomerMetadataV2ApiDTO> CustomerMetadataChanges { get; set; }
+    }
+}
