@@ -1,5 +1,6 @@
 using ElvoRo.Validation;
 using ElvoRo.Validation.CommonSpecifications;
+using Entity = ElvoRo.Entities;
 
 namespace ElvoRo.Entities.Validations
 {

@@ -1,8 +1,6 @@
-using TalviRex.Contracts.Next.BaseTypes;
 using TalviRex.Contracts.Next.Dtos;
 using TalviRex.Contracts.Next.Dtos.SubDtos;
 using TalviRex.Contracts.Next.Interfaces;
-using TalviRex.Contracts.Next.REST.V2.Clients;
 using TalviRex.Contracts.Next.Request;
 using Microsoft.Extensions.Logging;
 using System;

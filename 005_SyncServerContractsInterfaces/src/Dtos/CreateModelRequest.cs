@@ -1,0 +1,8 @@
+namespace SyncServer.Contracts.Dtos;
+
+/// <summary>
+/// Request of IRightsRestClient.CreateModelAsync.
+/// </summary>
+public class CreateModelRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace SyncServer.Contracts.Dtos;
+
+/// <summary>
+/// Request of IRightsRestClient.CreateStreamAsync.
+/// </summary>
+public class CreateStreamRequest
+{
+}

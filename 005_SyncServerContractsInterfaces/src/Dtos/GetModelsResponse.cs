@@ -1,0 +1,8 @@
+namespace SyncServer.Contracts.Dtos;
+
+/// <summary>
+/// Answer of IModelRestClient.GetUpdatesAsync.
+/// </summary>
+public class GetModelsResponse
+{
+}

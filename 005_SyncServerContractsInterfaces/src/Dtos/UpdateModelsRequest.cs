@@ -1,0 +1,8 @@
+namespace SyncServer.Contracts.Dtos;
+
+/// <summary>
+/// Request of IModelRestClient.UpdateModelsAsync.
+/// </summary>
+public class UpdateModelsRequest
+{
+}
