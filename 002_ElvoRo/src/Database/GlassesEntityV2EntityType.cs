@@ -49,7 +49,7 @@ namespace ElvoRo.Database
             var id = runtimeEntityType.AddProperty(
                 "Id",
                 typeof(Guid),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetProperty("Id", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(Guid), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetProperty("Id", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(Guid), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetField("<Id>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 sentinel: new Guid("00000000-0000-0000-0000-000000000000"),
@@ -68,7 +68,7 @@ namespace ElvoRo.Database
             var boughtAt = runtimeEntityType.AddProperty(
                 "BoughtAt",
                 typeof(DateTime),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("BoughtAt", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(DateTime), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("BoughtAt", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(DateTime), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("_boughtAt", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 sentinel: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified),
@@ -89,7 +89,7 @@ namespace ElvoRo.Database
             var frameDescription = runtimeEntityType.AddProperty(
                 "FrameDescription",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("FrameDescription", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("FrameDescription", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<FrameDescription>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -103,7 +103,7 @@ namespace ElvoRo.Database
             var glassesDescription = runtimeEntityType.AddProperty(
                 "GlassesDescription",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("GlassesDescription", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("GlassesDescription", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<GlassesDescription>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -118,7 +118,7 @@ namespace ElvoRo.Database
             var isDeleted = runtimeEntityType.AddProperty(
                 "IsDeleted",
                 typeof(bool),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetProperty("IsDeleted", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(bool), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetProperty("IsDeleted", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(bool), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetField("<IsDeleted>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 sentinel: false,
@@ -152,7 +152,7 @@ namespace ElvoRo.Database
             var lensLeftManufacturer = runtimeEntityType.AddProperty(
                 "LensLeftManufacturer",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensLeftManufacturer", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensLeftManufacturer", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<LensLeftManufacturer>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -164,7 +164,7 @@ namespace ElvoRo.Database
             var lensLeftName = runtimeEntityType.AddProperty(
                 "LensLeftName",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensLeftName", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensLeftName", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<LensLeftName>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -176,7 +176,7 @@ namespace ElvoRo.Database
             var lensLeftOptions = runtimeEntityType.AddProperty(
                 "LensLeftOptions",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensLeftOptions", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensLeftOptions", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<LensLeftOptions>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -188,7 +188,7 @@ namespace ElvoRo.Database
             var lensLeftType = runtimeEntityType.AddProperty(
                 "LensLeftType",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensLeftType", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensLeftType", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<LensLeftType>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -200,7 +200,7 @@ namespace ElvoRo.Database
             var lensRightManufacturer = runtimeEntityType.AddProperty(
                 "LensRightManufacturer",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensRightManufacturer", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensRightManufacturer", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<LensRightManufacturer>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -212,7 +212,7 @@ namespace ElvoRo.Database
             var lensRightName = runtimeEntityType.AddProperty(
                 "LensRightName",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensRightName", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensRightName", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<LensRightName>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -224,7 +224,7 @@ namespace ElvoRo.Database
             var lensRightOptions = runtimeEntityType.AddProperty(
                 "LensRightOptions",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensRightOptions", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensRightOptions", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<LensRightOptions>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -236,7 +236,7 @@ namespace ElvoRo.Database
             var lensRightType = runtimeEntityType.AddProperty(
                 "LensRightType",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensRightType", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("LensRightType", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<LensRightType>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -248,7 +248,7 @@ namespace ElvoRo.Database
             var orderNumber = runtimeEntityType.AddProperty(
                 "OrderNumber",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("OrderNumber", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("OrderNumber", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<OrderNumber>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -262,7 +262,7 @@ namespace ElvoRo.Database
             var refBackVertexDistance = runtimeEntityType.AddProperty(
                 "RefBackVertexDistance",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefBackVertexDistance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefBackVertexDistance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefBackVertexDistance>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -296,7 +296,7 @@ namespace ElvoRo.Database
             var refFrameBowAngle = runtimeEntityType.AddProperty(
                 "RefFrameBowAngle",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefFrameBowAngle", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefFrameBowAngle", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefFrameBowAngle>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -322,7 +322,7 @@ namespace ElvoRo.Database
             var refLeftAdd = runtimeEntityType.AddProperty(
                 "RefLeftAdd",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftAdd", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftAdd", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefLeftAdd>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -351,7 +351,7 @@ namespace ElvoRo.Database
             var refLeftAxis = runtimeEntityType.AddProperty(
                 "RefLeftAxis",
                 typeof(int?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftAxis", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(int?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftAxis", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(int?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefLeftAxis>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -381,7 +381,7 @@ namespace ElvoRo.Database
             var refLeftCyl = runtimeEntityType.AddProperty(
                 "RefLeftCyl",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftCyl", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftCyl", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefLeftCyl>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -407,7 +407,7 @@ namespace ElvoRo.Database
             var refLeftHeight = runtimeEntityType.AddProperty(
                 "RefLeftHeight",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftHeight", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftHeight", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefLeftHeight>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -433,7 +433,7 @@ namespace ElvoRo.Database
             var refLeftMonocularCentrationDistance = runtimeEntityType.AddProperty(
                 "RefLeftMonocularCentrationDistance",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftMonocularCentrationDistance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftMonocularCentrationDistance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefLeftMonocularCentrationDistance>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -459,7 +459,7 @@ namespace ElvoRo.Database
             var refLeftPantoscopicAngle = runtimeEntityType.AddProperty(
                 "RefLeftPantoscopicAngle",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftPantoscopicAngle", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftPantoscopicAngle", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefLeftPantoscopicAngle>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -485,7 +485,7 @@ namespace ElvoRo.Database
             var refLeftPr = runtimeEntityType.AddProperty(
                 "RefLeftPr",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftPr", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftPr", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefLeftPr>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -514,7 +514,7 @@ namespace ElvoRo.Database
             var refLeftPrBa = runtimeEntityType.AddProperty(
                 "RefLeftPrBa",
                 typeof(int?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftPrBa", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(int?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftPrBa", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(int?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefLeftPrBa>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -544,7 +544,7 @@ namespace ElvoRo.Database
             var refLeftSph = runtimeEntityType.AddProperty(
                 "RefLeftSph",
                 typeof(double),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftSph", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefLeftSph", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefLeftSph>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 sentinel: 0d,
@@ -573,7 +573,7 @@ namespace ElvoRo.Database
             var refRightAdd = runtimeEntityType.AddProperty(
                 "RefRightAdd",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightAdd", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightAdd", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefRightAdd>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -599,7 +599,7 @@ namespace ElvoRo.Database
             var refRightAxis = runtimeEntityType.AddProperty(
                 "RefRightAxis",
                 typeof(int?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightAxis", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(int?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightAxis", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(int?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefRightAxis>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -625,7 +625,7 @@ namespace ElvoRo.Database
             var refRightCyl = runtimeEntityType.AddProperty(
                 "RefRightCyl",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightCyl", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightCyl", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefRightCyl>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -651,7 +651,7 @@ namespace ElvoRo.Database
             var refRightHeight = runtimeEntityType.AddProperty(
                 "RefRightHeight",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightHeight", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightHeight", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefRightHeight>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -677,7 +677,7 @@ namespace ElvoRo.Database
             var refRightMonocularCentrationDistance = runtimeEntityType.AddProperty(
                 "RefRightMonocularCentrationDistance",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightMonocularCentrationDistance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightMonocularCentrationDistance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefRightMonocularCentrationDistance>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -703,7 +703,7 @@ namespace ElvoRo.Database
             var refRightPantoscopicAngle = runtimeEntityType.AddProperty(
                 "RefRightPantoscopicAngle",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightPantoscopicAngle", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightPantoscopicAngle", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefRightPantoscopicAngle>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -729,7 +729,7 @@ namespace ElvoRo.Database
             var refRightPr = runtimeEntityType.AddProperty(
                 "RefRightPr",
                 typeof(double?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightPr", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightPr", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefRightPr>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -755,7 +755,7 @@ namespace ElvoRo.Database
             var refRightPrBa = runtimeEntityType.AddProperty(
                 "RefRightPrBa",
                 typeof(int?),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightPrBa", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(int?), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightPrBa", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(int?), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefRightPrBa>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -783,7 +783,7 @@ namespace ElvoRo.Database
             var refRightSph = runtimeEntityType.AddProperty(
                 "RefRightSph",
                 typeof(double),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightSph", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("RefRightSph", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(double), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<RefRightSph>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 sentinel: 0d,
@@ -811,7 +811,7 @@ namespace ElvoRo.Database
             var seller = runtimeEntityType.AddProperty(
                 "Seller",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("Seller", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("Seller", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<Seller>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -825,7 +825,7 @@ namespace ElvoRo.Database
             var shouldSync = runtimeEntityType.AddProperty(
                 "ShouldSync",
                 typeof(bool),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetProperty("ShouldSync", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(bool), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetProperty("ShouldSync", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(bool), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetField("<ShouldSync>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 sentinel: false,
@@ -854,7 +854,7 @@ namespace ElvoRo.Database
             var trafficSuitability = runtimeEntityType.AddProperty(
                 "TrafficSuitability",
                 typeof(string),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("TrafficSuitability", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetProperty("TrafficSuitability", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(string), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.GlassesEntityV2).GetField("<TrafficSuitability>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 nullable: true,
@@ -870,7 +870,7 @@ namespace ElvoRo.Database
             var updatedFromServerAt = runtimeEntityType.AddProperty(
                 "UpdatedFromServerAt",
                 typeof(DateTime),
-                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetProperty("UpdatedFromServerAt", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(DateTime), new Type[0]),
+                propertyInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetProperty("UpdatedFromServerAt", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, typeof(DateTime), new Type[0], null),
                 fieldInfo: typeof(global::ElvoRo.Database.V2.Entities.EntityBaseV2).GetField("_updatedFromServerAt", BindingFlags.NonPublic | BindingFlags.Instance),
                 propertyAccessMode: PropertyAccessMode.PreferField,
                 sentinel: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified),

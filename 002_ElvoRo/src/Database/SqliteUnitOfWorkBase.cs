@@ -1,11 +1,10 @@
 using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
 using Common.Interfaces;
-using ElvoRo.Database.Repositories;
 
 
 namespace ElvoRo.Database;
-    public abstract class SqliteUnitOfWorkBase : IDisposable
+    public abstract class SqliteUnitOfWorkBase : IUnitOfWork
     {
         /// <summary>
         /// Milliseconds, so a second unit of work on the same path waits up to 60 seconds before

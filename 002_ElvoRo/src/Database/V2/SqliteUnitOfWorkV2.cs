@@ -1,5 +1,3 @@
-using ElvoRo.Database.V2.Repositories;
-using ElvoRo.Entities.EntityTypes;
 
 namespace ElvoRo.Database.V2
 {

@@ -1,5 +1,4 @@
 using ElvoRo.Database.V2.Entities.SubEntities;
-using Newtonsoft.Json;
 using SyncServer.Contracts.Entities;
 
 namespace ElvoRo.Database.V2.Entities
