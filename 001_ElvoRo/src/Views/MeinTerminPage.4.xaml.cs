@@ -1,8 +1,6 @@
 #if MACCATALYST
 using Microsoft.Maui.Handlers;
 #endif
-using AndroidX.AppCompat.View.Menu;
-using CommunityToolkit.Maui.Core.Extensions;
 using CommunityToolkit.Maui.Views;
 using ElvoRo.Entities;
 using ElvoRo.Helpers;

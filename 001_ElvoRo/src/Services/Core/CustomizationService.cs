@@ -1,8 +1,6 @@
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 
-using CommunityToolkit.Maui.Core.Extensions;
-
 using ElvoRo.AppVersionManagement;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;

@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Android.Widget;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using Microsoft.Extensions.Logging;

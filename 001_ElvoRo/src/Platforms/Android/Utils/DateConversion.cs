@@ -1,5 +1,6 @@
 using Java.Util;
 using Calendar = Java.Util.Calendar;
+using Locale = Java.Util.Locale;
 
 namespace ElvoRo.Platforms.Android.Utils;
 
