@@ -4,8 +4,6 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ElvoRo.Utils;
-using ElvoRo.Extensions;
-using ElvoRo.Enums;
 using ElvoRo.Services.Core;
 
 using ElvoRo.AppVersionManagement;
@@ -14,7 +12,6 @@ using ElvoRo.Database.V1;
 using ElvoRo.Database.V2;
 using ElvoRo.Services;
 using ElvoRo.Interfaces;
-using ElvoRo.Model;
 
 using Common.Interfaces;
 
@@ -45,7 +42,6 @@ using TalviRex.Contracts.Next.Interfaces;
 using TalviRex.Contracts.Next.REST;
 using TalviRex.Contracts.Next.REST.V2;
 
-using TalviRex.Contracts.Next.Interfaces.Models;
 
 using Command = Microsoft.Maui.Controls.Command;
 

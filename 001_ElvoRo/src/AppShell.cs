@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace ElvoRo;
 
-[XamlFilePath("AppShell.xaml")]
 public partial class AppShell : Shell
 {
     /// <summary>

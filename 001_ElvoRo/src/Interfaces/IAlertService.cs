@@ -15,5 +15,5 @@ public interface IAlertService
     /// Returns the label of the button the user tapped, as passed in buttons, cancel or
     /// destruction.
     /// </summary>
-    Task<string> DisplayActionSheetAsync(string title, string cancel, string destruction, string[] buttons);
+    Task<string> DisplayActionSheetAsync(string title, string cancel, string destruction, params string[] buttons);
 }

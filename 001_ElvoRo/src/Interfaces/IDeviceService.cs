@@ -1,4 +1,6 @@
 using ElvoRo.Models.SubModels;
+using DeviceType = ElvoRo.Models.SubModels.DeviceType;
+using DeviceIdiom = ElvoRo.Models.SubModels.DeviceIdiom;
 
 namespace ElvoRo.Interfaces;
 

@@ -7,7 +7,7 @@ namespace ElvoRo.Interfaces;
 /// </summary>
 public interface IMigrationService
 {
-    Task<MigrationStateV1ApiDTO> GetMigrationState();
+    Task<MigrationStateV1ApiDTO?> GetMigrationState();
 
     Task<bool> Migrate();
 }

@@ -1,5 +1,6 @@
 using System.Windows.Input;
 using ElvoRo.Utils;
+using ElvoRo.Views;
 
 namespace ElvoRo.Models;
 

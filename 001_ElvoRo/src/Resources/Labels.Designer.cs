@@ -113,6 +113,24 @@ namespace ElvoRo.Resources {
             }
         }
         
+        public static string EnterTheReceivedPIN_MeinSehen {
+            get {
+                return ResourceManager.GetString("EnterTheReceivedPIN_MeinSehen", resourceCulture);
+            }
+        }
+        
+        public static string PleaseScanQRCode_MeinSehen {
+            get {
+                return ResourceManager.GetString("PleaseScanQRCode_MeinSehen", resourceCulture);
+            }
+        }
+        
+        public static string RegistrationText_MeinSehen {
+            get {
+                return ResourceManager.GetString("RegistrationText_MeinSehen", resourceCulture);
+            }
+        }
+        
         public static string SydevelOverviewPostTitle {
             get {
                 return ResourceManager.GetString("SydevelOverviewPostTitle", resourceCulture);

@@ -82,9 +82,9 @@ public class AppointmentServiceV2 : IAppointmentService
             return false;
         }
 
-        // Appointment booking is only available if the branch has an appointment type of 'HC' or 'JIRA_INSTANT' (Appointment types of 'DATEV' and 'JIRA_SALM')
-        return branch.AppointmentType.Equals(AppointmentType.HC) ||
-               branch.AppointmentType.Equals(AppointmentType.JIRA_INSTANT);
+        // Appointment booking is only available if the branch books through 'MeinTerminOnline' or 'Termin24Asego'
+        return branch.AppointmentType.Equals(AppointmentType.MeinTerminOnline) ||
+               branch.AppointmentType.Equals(AppointmentType.Termin24Asego);
     }
 
     /// <summary>

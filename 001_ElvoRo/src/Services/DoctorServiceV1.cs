@@ -1,6 +1,5 @@
 using Common.Interfaces;
 using ElvoRo.Entities;
-using ElvoRo.Helpers;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using ElvoRo.Models.SubModels;
@@ -9,24 +8,17 @@ using EntitySubModels = ElvoRo.Entities.SubEntities;
 using Mapster;
 using System.ComponentModel.DataAnnotations;
 using MapsterMapper;
-using Common.Exceptions;
 using Common;
 using System.Linq;
 using System;
 using System;
-using static ElvoRo.Services.Helpers.CustomerExtractedHelper;
 using System.Net.Sockets;
 using System.ComponentModel.DataAnnotations.Schema;
-using ElvoRo.Repository;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using ElvoRo.Static;
 using Plugin.Firebase.CloudMessaging;
-using ElvoRo.Entities.SubEntities;
-using SyncServer.Contracts.Enums;
 using System.Diagnostics.CodeAnalysis;
-using Common.Exceptions.Localizable;
 
 namespace ElvoRo.Services
 {

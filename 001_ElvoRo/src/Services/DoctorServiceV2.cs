@@ -1,6 +1,5 @@
 using Common.Interfaces;
 using ElvoRo.Database.V2.Entities;
-using ElvoRo.Helpers;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using ElvoRo.Models.SubModels;
@@ -8,18 +7,12 @@ using System.Linq.Expressions;
 using EntitySubModels = ElvoRo.Database.V2.Entities.SubEntities;
 using System.ComponentModel.DataAnnotations;
 using MapsterMapper;
-using Common.Exceptions;
 using Common;
 using System.Linq;
 using System;
 using System;
-using ElvoRo.Repository;
-using ElvoRo.Static;
 using Plugin.Firebase.CloudMessaging;
-using ElvoRo.Database.V2.Entities.SubEntities;
-using SyncServer.Contracts.Enums;
 using System.Diagnostics.CodeAnalysis;
-using Common.Exceptions.Localizable;
 using System.Threading.Tasks;
 
 namespace ElvoRo.Services

@@ -1,18 +1,15 @@
 using Common;
-using Common.Exceptions;
-using Common.Exceptions.Localizable;
 using Common.Interfaces;
 using ElvoRo.Database.V2.Entities;
-using ElvoRo.Helpers;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using Plugin.Firebase.CloudMessaging;
-using SyncServer.Contracts.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
+using ElvoRo.Database.V2.Entities.SubEntities;
 
 namespace ElvoRo.Services
 {
@@ -51,7 +48,7 @@ namespace ElvoRo.Services
             string category)
         {
             yield return x => !x.IsDeleted;
-            yield return x => x.ReferenceType == ReferenceType.Profile;
+            yield return x => x.ReferenceType == ReferenceType.Customer;
 
             if (!string.IsNullOrWhiteSpace(category))
                 yield return x => x.Category == category;

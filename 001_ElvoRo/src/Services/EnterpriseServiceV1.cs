@@ -1,14 +1,11 @@
 using Common.Interfaces;
 using ElvoRo.Entities;
-using ElvoRo.Helpers;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using Mapster;
 using MapsterMapper;
 using System.Threading.Tasks;
 using Plugin.Firebase.CloudMessaging;
-using Common.Exceptions;
-using Common.Exceptions.Localizable;
 using System;
 using Common;
 using System.Linq.Expressions;

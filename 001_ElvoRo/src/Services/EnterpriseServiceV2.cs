@@ -1,9 +1,6 @@
 using Common;
-using Common.Exceptions;
-using Common.Exceptions.Localizable;
 using Common.Interfaces;
 using ElvoRo.Database.V2.Entities;
-using ElvoRo.Helpers;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using Plugin.Firebase.CloudMessaging;

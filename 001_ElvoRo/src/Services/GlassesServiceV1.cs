@@ -1,6 +1,5 @@
 using Common.Interfaces;
 using ElvoRo.Entities.EO;
-using ElvoRo.Helpers;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using System.Collections.Generic;

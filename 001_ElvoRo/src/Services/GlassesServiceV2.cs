@@ -1,6 +1,5 @@
 using Common.Interfaces;
 using ElvoRo.Database.V2.Entities;
-using ElvoRo.Helpers;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using System.Collections.Generic;

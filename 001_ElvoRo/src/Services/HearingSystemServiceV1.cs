@@ -1,5 +1,4 @@
 using Common.Interfaces;
-using ElvoRo.Helpers;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using System.Collections.Generic;
@@ -8,9 +7,7 @@ using System.Threading.Tasks;
 using System;
 using Mapster;
 using MapsterMapper;
-using Common.Exceptions;
 using Common;
-using Common.Exceptions.Localizable;
 using Plugin.Firebase.CloudMessaging;
 using ElvoRo.Entities;
 

@@ -1,6 +1,5 @@
 using Common.Interfaces;
 using ElvoRo.Database.V2.Entities;
-using ElvoRo.Helpers;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using System;
@@ -10,9 +9,7 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using Mapster;
 using MapsterMapper;
-using Common.Exceptions;
 using Common;
-using Common.Exceptions.Localizable;
 using Plugin.Firebase.CloudMessaging;
 using System.Collections.Concurrent;
 

@@ -5,6 +5,8 @@ using ElvoRo.Entities.SubEntities;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using SyncServer.Contracts.Interfaces;
+using DeviceIdiom = ElvoRo.Entities.SubEntities.DeviceIdiom;
+using DeviceType = ElvoRo.Entities.SubEntities.DeviceType;
 
 namespace ElvoRo.Services;
 

@@ -10,6 +10,8 @@ using TalviRex.Contracts.Next.Dtos.SubDtos;
 using TalviRex.Contracts.Next.Interfaces;
 using TalviRex.Helpers.Interfaces;
 using System.Text;
+using DeviceIdiom = ElvoRo.Database.V2.Entities.SubEntities.DeviceIdiom;
+using DeviceType = ElvoRo.Database.V2.Entities.SubEntities.DeviceType;
 
 namespace ElvoRo.Services;
 

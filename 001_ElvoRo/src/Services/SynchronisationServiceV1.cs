@@ -122,7 +122,7 @@ public class SynchronisationServiceV1 : ISynchronisationService
 
 	private async Task<bool> TryMigrationFromV1ToV2()
 	{
-		if (await _migrationService.GetMigrationState() == MigrationStateV1ApiDTO.ReadyToExecute)
+		if (await _migrationService.GetMigrationState() == MigrationStateV1ApiDTO.Finished)
 		{
 			if (await _migrationService.Migrate())
 			{

@@ -365,12 +365,12 @@ public class SynchronisationServiceV2 : ISynchronisationService
 
     private static async Task<List<MessageEntityV2>> GetMetadataOfMessagesToCustomerAsync(IUnitOfWork unitOfWork)
     {
-        return await unitOfWork.Repository<MessageEntityV2>().GetAllAsync(x => x.ShouldSync && x.RecipientType == MessageRecipientTypes.Customer);
+        return await unitOfWork.Repository<MessageEntityV2>().GetAllAsync(x => x.ShouldSync && x.RecipientType == RecipientType.Customer);
     }
 
     private static async Task<List<MessageEntityV2>> GetNewMessagesToBranchAsync(IUnitOfWork unitOfWork)
     {
-        return await unitOfWork.Repository<MessageEntityV2>().GetAllAsync(x => x.ShouldSync && x.RecipientType == MessageRecipientTypes.Branch);
+        return await unitOfWork.Repository<MessageEntityV2>().GetAllAsync(x => x.ShouldSync && x.RecipientType == RecipientType.Branch);
     }
 
     private async Task SaveNewDataAsync(
@@ -393,26 +393,26 @@ public class SynchronisationServiceV2 : ISynchronisationService
         await SaveChangesFromServer<AppointmentV1ApiDTO, AppointmentEntityV2>(unitOfWork, response.AppointmentChanges, lastSyncFromServer);
         // Feature-gated sets are written only while their feature is enabled. A null feature list
         // counts as everything gated being disabled.
-        await SaveChangesFromServer<AudiogramV1ApiDTO, AudiogramEntityV2>(unitOfWork, response.AudiogramChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.AudiogramPlus);
-        await SaveChangesFromServer<HearingSystemV1ApiDTO, HearingSystemEntityV2>(unitOfWork, response.HearingSystemChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.HearingSystemPlus);
-        await SaveChangesFromServer<GlassesV1ApiDTO, GlassesEntityV2>(unitOfWork, response.GlassesChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.GlassPlus);
-        await SaveChangesFromServer<ContactLensV1ApiDTO, ContactLensEntityV2>(unitOfWork, response.ContactLensChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.ContactPlus);
-        await SaveChangesFromServer<OrderV1ApiDTO, OrderEntityV2>(unitOfWork, response.OrderChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.OrderPlus);
+        await SaveChangesFromServer<AudiogramV1ApiDTO, AudiogramEntityV2>(unitOfWork, response.AudiogramChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Hoervermoegen);
+        await SaveChangesFromServer<HearingSystemV1ApiDTO, HearingSystemEntityV2>(unitOfWork, response.HearingSystemChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Hoersysteme);
+        await SaveChangesFromServer<GlassesV1ApiDTO, GlassesEntityV2>(unitOfWork, response.GlassesChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Brillen);
+        await SaveChangesFromServer<ContactLensV1ApiDTO, ContactLensEntityV2>(unitOfWork, response.ContactLensChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Kontaktlinsen);
+        await SaveChangesFromServer<OrderV1ApiDTO, OrderEntityV2>(unitOfWork, response.OrderChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Auftraege);
         await SaveChangesFromServer<BranchV1ApiDTO, BranchEntityV2>(unitOfWork, response.BranchChanges, lastSyncFromServer);
         await SaveChangesFromServer<DoctorV1ApiDTO, DoctorEntityV2>(unitOfWork, response.DoctorChanges, lastSyncFromServer);
-        await SaveChangesFromServer<ServiceV1ApiDTO, ServiceplanEntityV2>(unitOfWork, response.ServiceplanChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Serviceplan);
-        await SaveChangesFromServer<DocumentMetadataV1ApiDTO, DocumentMetadataEntityV2>(unitOfWork, response.DocumentMetadataChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.DocumentMetadata);
+        await SaveChangesFromServer<ServiceV1ApiDTO, ServiceplanEntityV2>(unitOfWork, response.ServiceplanChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Serviceheft);
+        await SaveChangesFromServer<DocumentMetadataV1ApiDTO, DocumentMetadataEntityV2>(unitOfWork, response.DocumentMetadataChanges, lastSyncFromServer, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Dokumente);
 
         //Setup clean data whenn changing from Plus to Basic Version (Instead of individual Data deletion within different code)
-        await DeleteAllData<AudiogramEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.AudiogramPlus);
+        await DeleteAllData<AudiogramEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Hoervermoegen);
         // Runs after the saves. For every disabled feature, all local rows are wiped, which also
         // covers a downgrade where the server sends no deletions.
-        await DeleteAllData<HearingSystemEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.HearingSystemPlus);
-        await DeleteAllData<GlassesEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.GlassPlus);
-        await DeleteAllData<ContactLensEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.ContactPlus);
-        await DeleteAllData<OrderEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.OrderPlus);
-        await DeleteAllData<ServiceplanEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Serviceplan);
-        await DeleteAllData<DocumentMetadataEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.DocumentMetadata);
+        await DeleteAllData<HearingSystemEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Hoersysteme);
+        await DeleteAllData<GlassesEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Brillen);
+        await DeleteAllData<ContactLensEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Kontaktlinsen);
+        await DeleteAllData<OrderEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Auftraege);
+        await DeleteAllData<ServiceplanEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Serviceheft);
+        await DeleteAllData<DocumentMetadataEntityV2>(unitOfWork, response.AvailableFeatures, AvailableFeatureV2ApiDTO.Dokumente);
     }
 
     private void SaveAvailableFeatures(EnterpriseEntityV2 enterpriseEntity, List<AvailableFeatureV2ApiDTO> availableFeatures)

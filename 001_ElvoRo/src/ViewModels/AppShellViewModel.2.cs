@@ -76,7 +76,7 @@ public class AppShellViewModel : ViewModelBase, IAppShellViewModel
         {
             // Small iOS phones get a negative bottom margin of -40 so the header overlaps the
             // content below it; other devices get 5.
-            if (DeviceInfo.Platform == DevicePlatform.iOS && new OnScreenSize().CurrentScreenSize <= ScreenSize.SmallPhone)
+            if (DeviceInfo.Platform == DevicePlatform.iOS && new OnScreenSize().CurrentScreenSize <= ScreenSize.Small)
             {
                 return new Thickness(0, 10, 0, -40);
             }

@@ -1,6 +1,4 @@
 using System.Collections.ObjectModel;
-using ElvoRo.Collections;
-using ElvoRo.Extensions;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using ElvoRo.Resources;

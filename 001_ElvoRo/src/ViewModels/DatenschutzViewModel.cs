@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using ElvoRo.Controls;
 using ElvoRo.Interfaces;
 using ElvoRo.Models;
 using ElvoRo.Resources;
@@ -118,7 +117,7 @@ public class DatenschutzViewModel : ViewModelBase
             }
             else
             {
-                _ = _alertService.DisplayAlert(Labels.NoCameraPermissionsTitle, Labels.NoCameraPermissionsMessage ?? "", "OK");
+                _alertService.DisplayAlert(Labels.NoCameraPermissionsTitle, Labels.NoCameraPermissionsMessage ?? "", "OK");
             }
         });
     }

@@ -5,7 +5,6 @@ using ElvoRo.Models;
 using ElvoRo.Models.SubModels;
 using ElvoRo.Resources;
 using ElvoRo.Services.Core;
-using ElvoRo.Services.ServiceProxy;
 using ElvoRo.Utils;
 using Microsoft.Maui.Dispatching;
 using System.Text;

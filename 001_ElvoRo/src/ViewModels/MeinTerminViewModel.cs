@@ -12,6 +12,7 @@ using System.Globalization;
 using System.Windows.Input;
 using ElvoRo.Models;
 using ElvoRo.Models.SubModels;
+using ElvoRo.Views;
 
 namespace ElvoRo.ViewModels;
 

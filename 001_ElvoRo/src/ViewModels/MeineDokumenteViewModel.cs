@@ -121,7 +121,7 @@ public class MeineDokumenteViewModel : ViewModelBase
         {
             // Every change of the selected category reloads the documents, so setting it from
             // within the reload can start another reload.
-            SetProperty(ref _selectedCategorie, value, async () => await DisplayCustomerDocumentMetadatasAsync());
+            SetProperty(ref _selectedCategorie, value, onChanged: async () => await DisplayCustomerDocumentMetadatasAsync());
         }
     }
 

@@ -5,6 +5,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using System.Windows.Input;
+using ElvoRo.Views;
 
 namespace ElvoRo.ViewModels;
 

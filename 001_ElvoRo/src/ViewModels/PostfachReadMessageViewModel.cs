@@ -7,6 +7,7 @@ using ElvoRo.Utils;
 using Microsoft.Extensions.Logging;
 using Microsoft.Maui.Controls;
 using System.Windows.Input;
+using ElvoRo.Views;
 
 namespace ElvoRo.ViewModels;
 

@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using ElvoRo.Database.Entities;
 using ElvoRo.BusinessException;
 using ElvoRo.Utils;
 using ElvoRo.Resources;

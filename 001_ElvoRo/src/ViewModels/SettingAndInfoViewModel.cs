@@ -132,7 +132,7 @@ public class SettingAndInfoViewModel : ViewModelBase
         get => _unlockLevelDigit;
 
         // Each edit of the code is checked immediately, so no confirm button is needed.
-        set => SetProperty(ref _unlockLevelDigit, value, TryDisplayLogLevel);
+        set => SetProperty(ref _unlockLevelDigit, value, onChanged: TryDisplayLogLevel);
     }
 
     /// <summary>

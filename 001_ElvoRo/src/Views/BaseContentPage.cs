@@ -20,9 +20,16 @@ public abstract class BaseContentPage<TViewModel> : ContentPage, IHaveAwaiter,IH
     protected readonly TViewModel _viewModel;
     private bool _shouldSync;
 
-    public BaseContentPage()
+    public BaseContentPage() : this(App.GetViewModel<TViewModel>())
     {
-        BindingContext = _viewModel= App.GetViewModel<TViewModel>();
+    }
+
+    /// <summary>
+    /// For pages that get their view model handed in rather than from the app's services.
+    /// </summary>
+    public BaseContentPage(TViewModel viewModel)
+    {
+        BindingContext = _viewModel = viewModel;
         Behaviors.Add(new StatusBarBehavior { StatusBarColor = Color.FromArgb("#ecf0f1"), StatusBarStyle = StatusBarStyle.DarkContent });
     }
 

@@ -2,7 +2,6 @@
 namespace ElvoRo.Views {
     
     
-    [global::Microsoft.Maui.Controls.Xaml.XamlFilePathAttribute("Views\\Brille.xaml")]
     [global::Microsoft.Maui.Controls.Xaml.XamlCompilationAttribute(global::Microsoft.Maui.Controls.Xaml.XamlCompilationOptions.Compile)]
     public partial class Brille : global::Microsoft.Maui.Controls.Grid {
         public Brille() {

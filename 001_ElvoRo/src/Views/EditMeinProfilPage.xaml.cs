@@ -1,5 +1,4 @@
 using CommunityToolkit.Maui.Behaviors;
-using ElvoRo.Constants;
 using ElvoRo.CustomControls;
 using ElvoRo.Resources;
 using ElvoRo.ViewModels;

@@ -9,13 +9,10 @@ using ShapePath = Microsoft.Maui.Controls.Shapes.Path;
 
 namespace ElvoRo.Views;
 
-[QueryProperty(nameof(AppointmentId), "appointmentId")]
 public partial class MeinTerminPage : BaseContentPage<MeinTerminViewModel>
 {
-	public MeinTerminPage()
-	{
-		InitializeComponent();
-	}
+	private Button AddEventToCalendarButton;
+	private Button SendMessageButton;
 
 	/// <summary>
 	/// Assigns both buttons, which the attribute promises to nullable analysis.
@@ -28,10 +25,10 @@ public partial class MeinTerminPage : BaseContentPage<MeinTerminViewModel>
 			{ "dateWithMonthAbbreviationConverter", new DateWithMonthAbbreviationConverter() },
 			{ "shortTimeConverter", new ShortTimeConverter() },
 			{ "shortDateConverter", new ShortDateConverter() },
-			{ "visibilityConverter", new VisibilityConverter() }
+			{ "visibilityConverter", new ElvoRo.Converter.VisibilityConverter() }
 		};
 
-		SetBinding(TitleProperty, "Title");
+		this.SetBinding(TitleProperty, "Title");
 		BackgroundColor = Color.FromArgb("#ECF0F1");
 		SetValue(ControlTemplateProperty, GetStaticResource("CustomPageTemplate"));
 		Shell.SetFlyoutItemIsVisible(this, true);

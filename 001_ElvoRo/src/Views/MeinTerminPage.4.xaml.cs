@@ -3,7 +3,6 @@ using Microsoft.Maui.Handlers;
 #endif
 using CommunityToolkit.Maui.Views;
 using ElvoRo.Entities;
-using ElvoRo.Helpers;
 using ElvoRo.Models;
 using ElvoRo.ViewModels;
 

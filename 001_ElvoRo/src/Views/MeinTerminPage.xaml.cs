@@ -1,7 +1,4 @@
-using Common.Manager;
-using ElvoRo.DataStore;
 using ElvoRo.ViewModels;
-using TalviRex.Contracts.Next.Views.Tour;
 
 namespace ElvoRo.Views;
 

@@ -14,6 +14,8 @@ namespace ElvoRo.Views;
 
 public partial class MeineFilialePage : BaseContentPage<ElvoRo.ViewModels.MeineFilialeViewModel> {
 
+	private ScrollView scrollView;
+
 	/// <summary>
 	/// Builds the whole page in code; scrollView is registered in the page's name scope so lookups
 	/// by "scrollView" find it.
@@ -35,7 +37,7 @@ public partial class MeineFilialePage : BaseContentPage<ElvoRo.ViewModels.MeineF
 		}
 
 		var resources = new ResourceDictionary();
-		var visibilityConverter = new VisibilityConverter();
+		var visibilityConverter = new ElvoRo.Converter.VisibilityConverter();
 		resources.Add("visibilityConverter", visibilityConverter);
 		this.Resources = resources;
 
@@ -77,7 +79,7 @@ public partial class MeineFilialePage : BaseContentPage<ElvoRo.ViewModels.MeineF
 		stack.SetValue(View.VerticalOptionsProperty, LayoutOptions.FillAndExpand);
 
 		var nameStack = new HorizontalStackLayout();
-		nameStack.SetValue(Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
+		nameStack.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
 		nameStack.SetValue(VisualElement.BackgroundProperty, Brush.White);
 		nameStack.SetValue(VisualElement.BackgroundColorProperty, StaticResource("BackgroundColorWhite"));
 		nameStack.SetValue(VisualElement.HeightRequestProperty, 70.0);
@@ -99,7 +101,7 @@ public partial class MeineFilialePage : BaseContentPage<ElvoRo.ViewModels.MeineF
 		stack.Children.Add(nameStack);
 
 		var addressStack = new HorizontalStackLayout();
-		addressStack.SetValue(Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
+		addressStack.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
 		addressStack.SetValue(VisualElement.BackgroundProperty, Brush.White);
 		addressStack.SetValue(VisualElement.BackgroundColorProperty, StaticResource("BackgroundColorWhite"));
 		addressStack.SetValue(VisualElement.HeightRequestProperty, 70.0);
@@ -122,7 +124,7 @@ public partial class MeineFilialePage : BaseContentPage<ElvoRo.ViewModels.MeineF
 		stack.Children.Add(addressStack);
 
 		var phoneStack = new Grid();
-		phoneStack.SetValue(Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
+		phoneStack.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
 		phoneStack.SetValue(VisualElement.BackgroundColorProperty, StaticResource("BackgroundColorWhite"));
 		phoneStack.SetValue(Grid.ColumnDefinitionsProperty, new ColumnDefinitionCollection {
 			new ColumnDefinition(new GridLength(30, GridUnitType.Absolute)),
@@ -161,7 +163,7 @@ public partial class MeineFilialePage : BaseContentPage<ElvoRo.ViewModels.MeineF
 		stack.Children.Add(phoneStack);
 
 		var websiteStack = new Grid();
-		websiteStack.SetValue(Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
+		websiteStack.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
 		websiteStack.SetValue(VisualElement.BackgroundColorProperty, StaticResource("BackgroundColorWhite"));
 		websiteStack.SetValue(Grid.ColumnDefinitionsProperty, new ColumnDefinitionCollection {
 			new ColumnDefinition(new GridLength(30, GridUnitType.Absolute)),
@@ -201,7 +203,7 @@ public partial class MeineFilialePage : BaseContentPage<ElvoRo.ViewModels.MeineF
 		stack.Children.Add(websiteStack);
 
 		var mailStack = new Grid();
-		mailStack.SetValue(Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
+		mailStack.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(15, 0, 15, 0));
 		mailStack.SetValue(VisualElement.BackgroundColorProperty, StaticResource("BackgroundColorWhite"));
 		mailStack.SetValue(Grid.ColumnDefinitionsProperty, new ColumnDefinitionCollection {
 			new ColumnDefinition(new GridLength(30, GridUnitType.Absolute)),
@@ -293,13 +295,13 @@ public partial class MeineFilialePage : BaseContentPage<ElvoRo.ViewModels.MeineF
 		openingHours.SetValue(Expander.HeaderProperty, expanderHeader);
 
 		var openingHoursStack = new VerticalStackLayout();
-		openingHoursStack.SetValue(Layout.PaddingProperty, new Thickness(30, 0, 0, 0));
+		openingHoursStack.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(30, 0, 0, 0));
 		openingHoursStack.SetValue(VisualElement.BackgroundProperty, StaticResource("BackgroundColorWhite"));
 		openingHoursStack.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("OpeningHours"));
 		openingHoursStack.SetValue(StackBase.SpacingProperty, 0.3);
 		openingHoursStack.SetValue(BindableLayout.ItemTemplateProperty, new DataTemplate(() => {
 			var root = new VerticalStackLayout();
-			root.SetValue(Layout.PaddingProperty, new Thickness(15, 0, 0, 0));
+			root.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(15, 0, 0, 0));
 			root.SetValue(VisualElement.StyleProperty, StaticResource("FullStack"));
 			return root;
 		}));

@@ -1,15 +1,9 @@
 using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Maui.Views;
-using ElvoRo.Components;
 using ElvoRo.Entities;
-using ElvoRo.Helpers;
-using ElvoRo.Messages;
-using ElvoRo.Pages;
 using ElvoRo.ViewModels;
 using TalviRex.Contracts.Next.Dtos;
-using TalviRex.Contracts.Next.Dtos.Filiale;
 using Newtonsoft.Json;
-using Common.Extensions;
 
 namespace ElvoRo.Views;
 

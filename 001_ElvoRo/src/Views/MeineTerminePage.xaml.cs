@@ -1,3 +1,5 @@
+using ElvoRo.ViewModels;
+
 namespace ElvoRo.Views;
 
 public partial class MeineTerminePage : BaseContentPage<MeineTermineViewModel>

@@ -1,7 +1,6 @@
 namespace ElvoRo.Views;
 
 using CommunityToolkit.Maui.Behaviors;
-using Dependencies;
 using ElvoRo.Entities;
 using ElvoRo.ViewModels;
 

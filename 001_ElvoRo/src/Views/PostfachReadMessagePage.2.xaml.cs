@@ -9,6 +9,9 @@ namespace ElvoRo.Views;
 
 public partial class PostfachReadMessagePage : BaseContentPage<PostfachReadMessageViewModel>
 {
+    private ScrollView scrollView;
+    private VerticalStackLayout collectionView;
+
     /// <summary>
     /// Both fields are assigned only after the thread row is built; callers may rely on them being
     /// non-null after this method returns.
@@ -22,7 +25,7 @@ public partial class PostfachReadMessagePage : BaseContentPage<PostfachReadMessa
         pageResources.Add("dateToLongStringTimeConverter", new DateToLongStringTimeConverter());
         pageResources.Add("invertedBoolConverter", new InvertedBoolConverter());
 
-        SetBinding(Page.TitleProperty, nameof(PostfachReadMessageViewModel.Title));
+        this.SetBinding(Page.TitleProperty, nameof(PostfachReadMessageViewModel.Title));
         Shell.SetFlyoutItemIsVisible(this, false);
         Shell.SetNavBarIsVisible(this, false);
         Shell.SetTabBarIsVisible(this, false);
@@ -124,7 +127,7 @@ public partial class PostfachReadMessagePage : BaseContentPage<PostfachReadMessa
 
         var attachmentCollectionView = new CollectionView();
         attachmentCollectionView.SetBinding(ItemsView.ItemsSourceProperty, nameof(PostfachReadMessageViewModel.MessageAttachments));
-        attachmentCollectionView.ItemTemplate = new DataTemplate(CreateAttachmentTemplate);
+        attachmentCollectionView.ItemTemplate = new DataTemplate(LoadDataTemplate);
         attachmentsLayout.Children.Add(attachmentCollectionView);
         contentGrid.Children.Add(attachmentsLayout);
 

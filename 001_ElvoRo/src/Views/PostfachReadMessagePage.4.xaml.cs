@@ -1,4 +1,6 @@
 using CommunityToolkit.Maui.Behaviors;
+using CommunityToolkit.Maui.Views;
+using ElvoRo.CustomControls;
 using ElvoRo.Models;
 using ElvoRo.ViewModels;
 using Path = Microsoft.Maui.Controls.Shapes.Path;
@@ -126,5 +128,93 @@ public partial class PostfachReadMessagePage : BaseContentPage<PostfachReadMessa
         Grid.SetColumnSpan(boxView, 3);
 
         return grid;
+    }
+
+    /// <summary>
+    /// Builds one message of the thread, its binding context a ReadMessage: an expander whose
+    /// header shows the sender icon and date, and whose content stack holds the message's HTML in
+    /// a web view as its first child (Expander_ExpandedChanged relies on that). The first message
+    /// cannot be collapsed: its header is disabled and shows no arrow.
+    /// </summary>
+    private object CreateReadMessageTemplate()
+    {
+        object FindResource(string key) =>
+            Resources.TryGetValue(key, out var value) ? value : Application.Current?.Resources[key];
+
+        var header = new Grid
+        {
+            ColumnDefinitions = { new ColumnDefinition(30), new ColumnDefinition(GridLength.Star), new ColumnDefinition(15) },
+            Margin = new Thickness(0),
+            MinimumHeightRequest = 50,
+            Padding = new Thickness(12, 4, 15, 0),
+            VerticalOptions = LayoutOptions.FillAndExpand,
+        };
+        header.SetValue(VisualElement.BackgroundColorProperty, FindResource("BackgroundColorWhite"));
+        header.SetBinding(IsEnabledProperty, new Binding(nameof(ReadMessage.IsFirstMessage), converter: (IValueConverter)FindResource("invertedBoolConverter")));
+
+        var icon = new Image
+        {
+            HorizontalOptions = LayoutOptions.Center,
+            HeightRequest = 25,
+            Aspect = Aspect.AspectFit,
+            VerticalOptions = LayoutOptions.Center,
+            WidthRequest = 25,
+        };
+        icon.SetBinding(Image.SourceProperty, nameof(ReadMessage.IconMessage));
+        icon.Behaviors.Add(new IconTintColorBehavior { TintColor = Color.FromArgb("#666666") });
+        header.Add(icon, 0, 0);
+
+        var date = new Label
+        {
+            Margin = new Thickness(12, 0, 0, 0),
+            FontFamily = "PoppinsRegularFont",
+            FontSize = 12,
+            HorizontalOptions = LayoutOptions.StartAndExpand,
+            VerticalOptions = LayoutOptions.Center,
+        };
+        date.SetBinding(Label.TextProperty, new Binding(nameof(ReadMessage.CreatedAt), converter: (IValueConverter)FindResource("dateToLongStringTimeConverter")));
+        date.SetValue(Label.TextColorProperty, FindResource("DarkTextColor"));
+        header.Add(date, 1, 0);
+
+        var arrow = new Path { HeightRequest = 15, VerticalOptions = LayoutOptions.Center, WidthRequest = 15 };
+        arrow.SetValue(VisualElement.StyleProperty, FindResource("arrowDown"));
+        arrow.SetBinding(IsVisibleProperty, new Binding(nameof(ReadMessage.IsFirstMessage), converter: (IValueConverter)FindResource("invertedBoolConverter")));
+        var rotated = new DataTrigger(typeof(Path)) { Binding = new Binding(nameof(ReadMessage.IsExpanded)), Value = true };
+        rotated.Setters.Add(new Setter { Property = RotationProperty, Value = 180d });
+        arrow.Triggers.Add(rotated);
+        header.Add(arrow, 2, 0);
+
+        var webView = new CustomWebView
+        {
+            BackgroundColor = Colors.White,
+            HorizontalOptions = LayoutOptions.FillAndExpand,
+            MinimumHeightRequest = 50,
+            MinimumWidthRequest = 100,
+            VerticalOptions = LayoutOptions.Start,
+        };
+        var html = new HtmlWebViewSource();
+        html.SetBinding(HtmlWebViewSource.HtmlProperty, nameof(ReadMessage.Content));
+        webView.Source = html;
+        webView.Loaded += CustomWebView_Loaded;
+
+        var content = new StackLayout
+        {
+            Padding = new Thickness(12, 0, 12, 0),
+            BackgroundColor = Colors.White,
+            HorizontalOptions = LayoutOptions.FillAndExpand,
+            VerticalOptions = LayoutOptions.Start,
+        };
+        content.Children.Add(webView);
+
+        var expander = new Expander
+        {
+            BackgroundColor = Colors.White,
+            VerticalOptions = LayoutOptions.Start,
+            Header = header,
+            Content = content,
+        };
+        expander.SetBinding(Expander.IsExpandedProperty, nameof(ReadMessage.IsExpanded));
+        expander.ExpandedChanged += Expander_ExpandedChanged;
+        return expander;
     }
 }

@@ -1,4 +1,3 @@
-using ElvoRo.Controls;
 using ElvoRo.Utils;
 using ElvoRo.ViewModels;
 

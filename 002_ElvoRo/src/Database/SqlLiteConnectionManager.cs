@@ -32,6 +32,14 @@ public class SqlLiteConnectionManager
         DefaultPath = path;
     }
 
+    /// <summary>
+    /// Changes only the default password (null on logout); the default path stays.
+    /// </summary>
+    public static void SetDefault(string password)
+    {
+        _defaultPassword = password;
+    }
+
     public static void TryCreateDatabaseDirectory(string databasePath)
     {
         var folder = Path.GetDirectoryName(databasePath);

@@ -38,7 +38,7 @@ public class AlertService : IAlertService
     }
 
     public Task<string> DisplayActionSheetAsync(string title, string cancel,
-        string destruction, string[] buttons)
+        string destruction, params string[] buttons)
     {
         return Application.Current.Dispatcher.DispatchAsync<string>(async () =>
         {

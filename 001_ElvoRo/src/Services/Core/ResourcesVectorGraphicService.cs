@@ -73,7 +73,7 @@ namespace ElvoRo.Services.Core
 
             resourceKey += measurement.Side switch
             {
-                AudiogramSide.Left => "left",
+                AudiogrammSide.Left => "left",
                 _ => "right"
             };
 

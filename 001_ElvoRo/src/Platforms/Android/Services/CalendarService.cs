@@ -28,16 +28,15 @@ public class CalendarService : ICalendarService
 		try
 		{
 			// Only the date and time down to seconds are copied; DateTime.Kind is not carried
-			// over.
+			// over. An all-day event has dates without a time.
 			var calEvent = new CalendarEvent
 			{
 				Location = location,
 				Summary = title,
-				Start = new CalDateTime(startDate.Year, startDate.Month, startDate.Day, startDate.Hour,
+				Start = allDay ? new CalDateTime(startDate.Year, startDate.Month, startDate.Day) : new CalDateTime(startDate.Year, startDate.Month, startDate.Day, startDate.Hour,
 					startDate.Minute, startDate.Second),
-				End = new CalDateTime(endDate.Year, endDate.Month, endDate.Day, endDate.Hour, endDate.Minute,
-					endDate.Second),
-				IsAllDay = allDay
+				End = allDay ? new CalDateTime(endDate.Year, endDate.Month, endDate.Day) : new CalDateTime(endDate.Year, endDate.Month, endDate.Day, endDate.Hour, endDate.Minute,
+					endDate.Second)
 			};
 
 			var cal = new Calendar();

@@ -1,0 +1,33 @@
+using ElvoRo.Interfaces;
+
+namespace ElvoRo;
+
+/// <summary>
+/// The start-up work of the shell, which the pages wait for before they load their data
+/// (ViewModelBase.PreInitialize): one synchronisation with the backend, so the first pages show
+/// the shop's current data, and the check whether the store has a newer app version.
+/// </summary>
+public static class AppShellInitializer
+{
+    public static bool IsInitialized { get; private set; }
+
+    /// <summary>
+    /// Failures are logged; the pages are released in any case.
+    /// </summary>
+    public static async Task InitializeAppAsync()
+    {
+        try
+        {
+            await App.GetService<Func<ISynchronisationService>>()!().SynchronizeAsync();
+            await App.GetService<IUpdateService>()!.CheckAppUpdateAsync();
+        }
+        catch (Exception ex)
+        {
+            App.GetService<ILogger<App>>()?.LogError(ex, "Fehler beim Start der App.");
+        }
+        finally
+        {
+            IsInitialized = true;
+        }
+    }
+}
