@@ -137,6 +137,18 @@ public class DataLayerTests : IDisposable
     }
 
     [Fact]
+    public async Task DatabaseService_CreatesTheFile_StoresTheFirstPin_AndChecksLaterOnes()
+    {
+        var path = Path.Combine(_folder, "pin", "ElvoRoV2.db");
+        var service = new ElvoRo.Services.DatabaseServiceV2(() => new SqliteUnitOfWorkV2(new DatabaseContextV2()));
+
+        Assert.True(await service.InitializeDatabaseAsync("1234", path));
+        Assert.True(File.Exists(path));
+        Assert.True(await service.InitializeDatabaseAsync("1234", path));
+        Assert.False(await service.InitializeDatabaseAsync("9999", path));
+    }
+
+    [Fact]
     public async Task Repository_FiltersSelectsCountsAndPages()
     {
         var path = NewV2File();
