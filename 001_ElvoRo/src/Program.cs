@@ -14,6 +14,9 @@ namespace ElvoRo
         /// </summary>
         static void Main()
         {
+            // The phone is a stand-in (stubs/Android): it starts the app as Android does and
+            // shows it on a text screen that reads the user's commands from the input.
+            global::Android.StandIn.StandInDevice.Run(typeof(Program).Assembly, Console.In, Console.Out);
         }
 
         #endregion

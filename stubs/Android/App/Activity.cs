@@ -57,6 +57,19 @@ public class Activity : ContextWrapper
     public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
     {
     }
+
+    /// <summary>
+    /// The stand-in phone drives an activity's lifecycle through these, as Android does.
+    /// </summary>
+    internal void PerformCreate(Bundle? savedInstanceState)
+    {
+        OnCreate(savedInstanceState);
+        OnPostCreate(savedInstanceState);
+    }
+
+    internal void PerformStart() => OnStart();
+
+    internal void PerformResume() => OnResume();
 }
 
 public class Application : ContextWrapper

@@ -1,0 +1,189 @@
+// Stand-in for the Android platform: the phone's screen as text. After each change it prints the
+// current page (title, then what is visible on it); it reads the user's actions as commands.
+using System.Collections;
+using System.Reflection;
+using System.Text;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
+
+namespace Android.StandIn;
+
+public sealed class TextScreen(UiThread ui, TextWriter output)
+{
+    private string _shown = string.Empty;
+
+    /// <summary>
+    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the input
+    /// ends the program.
+    /// </summary>
+    public void Run(TextReader input)
+    {
+        ShowWhenSettled();
+        string? line;
+        while ((line = input.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0) continue;
+            if (line == "quit") break;
+            var result = ui.Invoke(() => Execute(line));
+            if (result != null) output.WriteLine(result);
+            ShowWhenSettled();
+        }
+    }
+
+    /// <summary>
+    /// Waits until the page has stopped changing for a moment, then prints it if it differs from
+    /// what was printed last.
+    /// </summary>
+    public void ShowWhenSettled()
+    {
+        string previous = string.Empty, current = Render();
+        for (var i = 0; i < 50 && current != previous; i++)
+        {
+            Thread.Sleep(200);
+            previous = current;
+            current = Render();
+        }
+        if (current != _shown)
+        {
+            _shown = current;
+            output.Write(current);
+            output.Flush();
+        }
+    }
+
+    public string Render() => ui.Invoke(() =>
+    {
+        var page = CurrentPage();
+        if (page == null) return "=== (kein Fenster) ===\n";
+        var text = new StringBuilder($"=== {page.Title} [{page.GetType().Name}] ===\n");
+        Walk(page, text, 0);
+        return text.ToString();
+    });
+
+    private static Page? CurrentPage()
+    {
+        var root = Application.Current?.Windows.FirstOrDefault()?.Page;
+        return root is Shell shell ? shell.CurrentPage ?? shell : root;
+    }
+
+    private static void Walk(object element, StringBuilder text, int depth)
+    {
+        if (element is VisualElement { IsVisible: false }) return;
+        var line = Describe(element);
+        if (line != null) text.Append(new string(' ', depth * 2)).Append(line).Append('\n');
+
+        if (element is ItemsView itemsView)
+        {
+            foreach (var item in itemsView.ItemsSource ?? Array.Empty<object>())
+            {
+                if (CreateItem(itemsView.ItemTemplate, item, itemsView) is { } view)
+                {
+                    Walk(view, text, depth + 1);
+                }
+            }
+            return;
+        }
+        if (element is IVisualTreeElement tree)
+        {
+            foreach (var child in tree.GetVisualChildren())
+            {
+                Walk(child, text, depth + (line == null ? 0 : 1));
+            }
+        }
+    }
+
+    private static View? CreateItem(DataTemplate? template, object item, BindableObject container)
+    {
+        if (template is DataTemplateSelector selector) template = selector.SelectTemplate(item, container);
+        var content = template?.CreateContent();
+        var view = content is ViewCell cell ? cell.View : content as View;
+        if (view != null) view.BindingContext = item;
+        return view;
+    }
+
+    private static string? Describe(object element) => element switch
+    {
+        Label label when Text(label) is { Length: > 0 } t => t,
+        Button button => $"[{button.Text}]",
+        Entry entry => $"<{entry.Placeholder}: {entry.Text}>",
+        Editor editor => $"<{editor.Placeholder}: {editor.Text}>",
+        CheckBox box => box.IsChecked ? "[x]" : "[ ]",
+        Switch toggle => toggle.IsToggled ? "(an)" : "(aus)",
+        _ => null,
+    };
+
+    private static string? Text(Label label)
+        => label.FormattedText is { } formatted ? string.Concat(formatted.Spans.Select(s => s.Text)) : label.Text;
+
+    private string? Execute(string line)
+    {
+        var (command, argument) = line.IndexOf(' ') is var i and > 0 ? (line[..i], line[(i + 1)..].Trim()) : (line, string.Empty);
+        var page = CurrentPage();
+        if (page == null) return "Kein Fenster.";
+        switch (command)
+        {
+            case "tap":
+                return Tap(page, argument) ? null : $"Nichts zum Tippen: {argument}";
+            case "type":
+                var parts = argument.Split('=', 2);
+                var field = Find(page, e => e is InputView input && Matches(Placeholder(input), parts[0].Trim())) as InputView;
+                if (field == null) return $"Kein Eingabefeld: {parts[0].Trim()}";
+                field.Text = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+                return null;
+            case "back":
+                _ = page.Navigation.NavigationStack.Count > 1 ? page.Navigation.PopAsync() : Shell.Current?.GoToAsync("..") ?? Task.CompletedTask;
+                return null;
+            default:
+                return $"Unbekannter Befehl: {command}";
+        }
+    }
+
+    private static string? Placeholder(InputView input) => input switch
+    {
+        Entry e => e.Placeholder,
+        Editor e => e.Placeholder,
+        _ => null,
+    };
+
+    private static bool Tap(Page page, string text)
+    {
+        if (Find(page, e => e is Button b && Matches(b.Text, text)) is Button button)
+        {
+            ((IButton)button).Clicked();
+            return true;
+        }
+        if (Find(page, e => e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && Contains(v, text)) is View tappable)
+        {
+            var tap = tappable.GestureRecognizers.OfType<TapGestureRecognizer>().First();
+            if (tap.Command?.CanExecute(tap.CommandParameter) == true) tap.Command.Execute(tap.CommandParameter);
+            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?
+                .Invoke(tap, [tappable, null]);
+            return true;
+        }
+        return false;
+    }
+
+    private static bool Matches(string? actual, string wanted)
+        => actual != null && actual.Trim().Equals(wanted, StringComparison.OrdinalIgnoreCase);
+
+    private static bool Contains(object element, string text)
+        => (element is Label l && Matches(Text(l), text)) ||
+           (element is IVisualTreeElement tree && tree.GetVisualChildren().Any(c => Contains(c, text)));
+
+    /// <summary>
+    /// The deepest visible element that fits, searched depth first.
+    /// </summary>
+    private static object? Find(object element, Func<object, bool> fits)
+    {
+        if (element is VisualElement { IsVisible: false }) return null;
+        if (element is IVisualTreeElement tree)
+        {
+            foreach (var child in tree.GetVisualChildren())
+            {
+                if (Find(child, fits) is { } found) return found;
+            }
+        }
+        return fits(element) ? element : null;
+    }
+}
