@@ -130,3 +130,58 @@ internal sealed class PhoneAppInfo(System.Reflection.Assembly app) : IAppInfo
     public AppPackagingModel PackagingModel => AppPackagingModel.Packaged;
     public LayoutDirection RequestedLayoutDirection => LayoutDirection.LeftToRight;
 }
+
+/// <summary>
+/// A 411 x 891 dp portrait phone screen at density 2.625 (1080 x 2340 pixels).
+/// </summary>
+internal sealed class PhoneDisplay : IDeviceDisplay
+{
+    public bool KeepScreenOn { get; set; }
+
+    public DisplayInfo MainDisplayInfo { get; } = new(1080, 2340, 2.625, DisplayOrientation.Portrait, DisplayRotation.Rotation0);
+
+    public event EventHandler<DisplayInfoChangedEventArgs>? MainDisplayInfoChanged
+    {
+        add { }
+        remove { }
+    }
+}
+
+/// <summary>
+/// Opening something outside the app leaves the stand-in phone: it says what it would open.
+/// </summary>
+internal sealed class PhoneOutside(TextWriter output) : ILauncher, IBrowser, Microsoft.Maui.ApplicationModel.Communication.IEmail,
+    Microsoft.Maui.ApplicationModel.Communication.IPhoneDialer, Microsoft.Maui.ApplicationModel.DataTransfer.IShare
+{
+    private Task<bool> Show(string what)
+    {
+        output.WriteLine($"[Android] öffnet {what}");
+        return Task.FromResult(true);
+    }
+
+    public Task<bool> CanOpenAsync(Uri uri) => Task.FromResult(true);
+
+    public Task<bool> OpenAsync(Uri uri) => Show(uri.ToString());
+
+    public Task<bool> OpenAsync(OpenFileRequest request) => Show($"die Datei {request.File?.FullPath}");
+
+    public Task<bool> TryOpenAsync(Uri uri) => Show(uri.ToString());
+
+    public Task<bool> OpenAsync(Uri uri, BrowserLaunchOptions options) => Show($"im Browser {uri}");
+
+    public bool IsComposeSupported => true;
+
+    public Task ComposeAsync(Microsoft.Maui.ApplicationModel.Communication.EmailMessage? message)
+        => Show($"eine E-Mail an {string.Join(", ", message?.To ?? [])}: {message?.Subject}");
+
+    public bool IsSupported => true;
+
+    public void Open(string number) => Show($"das Telefon mit {number}");
+
+    public Task RequestAsync(Microsoft.Maui.ApplicationModel.DataTransfer.ShareTextRequest request) => Show($"Teilen: {request.Text ?? request.Uri}");
+
+    public Task RequestAsync(Microsoft.Maui.ApplicationModel.DataTransfer.ShareFileRequest request) => Show($"Teilen: {request.File?.FullPath}");
+
+    public Task RequestAsync(Microsoft.Maui.ApplicationModel.DataTransfer.ShareMultipleFilesRequest request)
+        => Show($"Teilen: {string.Join(", ", request.Files?.Select(f => f.FullPath) ?? [])}");
+}

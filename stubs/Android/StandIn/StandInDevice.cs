@@ -29,14 +29,14 @@ public static class StandInDevice
     /// </summary>
     public static void Run(Assembly app, TextReader input, TextWriter output)
     {
-        Boot(app);
+        Boot(app, output);
         new TextScreen(Ui, output).Run(input);
     }
 
     /// <summary>
     /// Sets up the phone and starts the app, without a screen.
     /// </summary>
-    public static void Boot(Assembly app)
+    public static void Boot(Assembly app, TextWriter output)
     {
         DataFolder = Directory.CreateDirectory(Environment.GetEnvironmentVariable("ELVORO_DATA_DIR") is { Length: > 0 } dir
             ? dir : Path.Combine(Environment.CurrentDirectory, ".elvoro-phone")).FullName;
@@ -51,6 +51,13 @@ public static class StandInDevice
         SetInternal(typeof(SecureStorage), "SetDefault", new PhoneSecureStorage(DataFolder));
         SetInternal(typeof(DeviceInfo), "SetCurrent", new PhoneDeviceInfo());
         SetInternal(typeof(AppInfo), "SetCurrent", new PhoneAppInfo(app));
+        SetInternal(typeof(DeviceDisplay), "SetCurrent", new PhoneDisplay());
+        var outside = new PhoneOutside(output);
+        SetInternal(typeof(Launcher), "SetDefault", outside);
+        SetInternal(typeof(Browser), "SetDefault", outside);
+        SetInternal(typeof(Microsoft.Maui.ApplicationModel.Communication.Email), "SetDefault", outside);
+        SetInternal(typeof(Microsoft.Maui.ApplicationModel.Communication.PhoneDialer), "SetDefault", outside);
+        SetInternal(typeof(Microsoft.Maui.ApplicationModel.DataTransfer.Share), "SetDefault", outside);
 
         Ui.Invoke(() =>
         {

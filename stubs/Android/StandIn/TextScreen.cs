@@ -1,6 +1,5 @@
 // Stand-in for the Android platform: the phone's screen as text. After each change it prints the
 // current page (title, then what is visible on it); it reads the user's actions as commands.
-using System.Collections;
 using System.Reflection;
 using System.Text;
 using Microsoft.Maui;
@@ -155,9 +154,9 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         }
         if (Find(page, e => e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && Contains(v, text)) is View tappable)
         {
+            // SendTapped (internal) raises Tapped and runs the command, as a real tap does.
             var tap = tappable.GestureRecognizers.OfType<TapGestureRecognizer>().First();
-            if (tap.Command?.CanExecute(tap.CommandParameter) == true) tap.Command.Execute(tap.CommandParameter);
-            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?
+            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!
                 .Invoke(tap, [tappable, null]);
             return true;
         }
