@@ -52,6 +52,8 @@ public static class StandInDevice
         SetInternal(typeof(DeviceInfo), "SetCurrent", new PhoneDeviceInfo());
         SetInternal(typeof(AppInfo), "SetCurrent", new PhoneAppInfo(app));
         SetInternal(typeof(DeviceDisplay), "SetCurrent", new PhoneDisplay());
+        PhonePermissions.Install();
+        PhoneDialogs.Install();
         var outside = new PhoneOutside(output);
         SetInternal(typeof(Launcher), "SetDefault", outside);
         SetInternal(typeof(Browser), "SetDefault", outside);

@@ -12,7 +12,8 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
     private string _shown = string.Empty;
 
     /// <summary>
-    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the input
+    /// Commands: tap     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;text    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt;, type     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;placeholder    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt; =     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;text    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt;, check     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;text    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt;, answer     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;button    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt;,
+    /// back, quit. The end of the input
     /// ends the program.
     /// </summary>
     public void Run(TextReader input)
@@ -57,7 +58,7 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         if (page == null) return "=== (kein Fenster) ===\n";
         var text = new StringBuilder($"=== {page.Title} [{page.GetType().Name}] ===\n");
         Walk(page, text, 0);
-        return text.ToString();
+        return text.Append(PhoneDialogs.Describe()).ToString();
     });
 
     private static Page? CurrentPage()
@@ -130,12 +131,38 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 if (field == null) return $"Kein Eingabefeld: {parts[0].Trim()}";
                 field.Text = parts.Length > 1 ? parts[1].Trim() : string.Empty;
                 return null;
+            case "answer":
+                return PhoneDialogs.Answer(argument) ? null : $"Keine Schaltfläche im Dialog: {argument}";
+            case "scan":
+                return Scan(page, argument) ? null : "Keine Kamera auf der Seite.";
+            case "check":
+                if (Find(page, e => e is Layout l && Contains(l, argument) && l.Children.OfType<CheckBox>().Any()) is not Layout row) return $"Kein Kontrollkästchen: {argument}";
+                var box = row.Children.OfType<CheckBox>().First();
+                box.IsChecked = !box.IsChecked;
+                return null;
             case "back":
                 _ = page.Navigation.NavigationStack.Count > 1 ? page.Navigation.PopAsync() : Shell.Current?.GoToAsync("..") ?? Task.CompletedTask;
                 return null;
             default:
                 return $"Unbekannter Befehl: {command}";
         }
+    }
+
+    /// <summary>
+    /// Holds a QR code with the text in front of the camera: the camera view on the page gets one
+    /// frame (luminance, one byte a pixel) showing the code.
+    /// </summary>
+    private static bool Scan(Page page, string text)
+    {
+        var camera = Find(page, e => e.GetType().GetMethod("ProcessFrame", [typeof(byte[]), typeof(int), typeof(int)]) != null);
+        if (camera == null) return false;
+        var matrix = new ZXing.QrCode.QRCodeWriter().encode(text, ZXing.BarcodeFormat.QR_CODE, 400, 400);
+        var frame = new byte[matrix.Width * matrix.Height];
+        for (var y = 0; y < matrix.Height; y++)
+            for (var x = 0; x < matrix.Width; x++)
+                frame[y * matrix.Width + x] = matrix[x, y] ? (byte)0 : (byte)255;
+        camera.GetType().GetMethod("ProcessFrame")!.Invoke(camera, [frame, matrix.Width, matrix.Height]);
+        return true;
     }
 
     private static string? Placeholder(InputView input) => input switch
