@@ -159,7 +159,8 @@ public partial class App : Application, IApplication
             .AddTransient<MeinArztViewModel>()
             .AddTransient<MeineFilialeViewModel>()
             .AddTransient<AudiogramsViewModel>()
-            .AddTransient<HomeViewModel>();
+            .AddTransient<HomeViewModel>()
+            .AddTransient<HoertrainingViewModel>();
 
         RegisterServicesCore(serviceCollection);
         RegisterServicesByVersion(serviceCollection);

@@ -1,11 +1,12 @@
 using ElvoRo.Interfaces;
+using ElvoRo.Utils;
 
 namespace ElvoRo;
 
 /// <summary>
 /// The start-up work of the shell, which the pages wait for before they load their data
 /// (ViewModelBase.PreInitialize): one synchronisation with the backend, so the first pages show
-/// the shop's current data, and the check whether the store has a newer app version.
+/// the shop's current data. An unregistered device has nothing to synchronise.
 /// </summary>
 public static class AppShellInitializer
 {
@@ -18,8 +19,10 @@ public static class AppShellInitializer
     {
         try
         {
-            await App.GetService<Func<ISynchronisationService>>()!().SynchronizeAsync();
-            await App.GetService<IUpdateService>()!.CheckAppUpdateAsync();
+            if (RegistrationHelper.IsDeviceRegistrated())
+            {
+                await App.GetService<Func<ISynchronisationService>>()!().SynchronizeAsync();
+            }
         }
         catch (Exception ex)
         {

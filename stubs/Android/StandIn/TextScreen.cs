@@ -18,6 +18,7 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
     /// </summary>
     public void Run(TextReader input)
     {
+        ListenToToasts();
         ShowWhenSettled();
         string? line;
         while ((line = input.ReadLine()) != null)
@@ -58,6 +59,11 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         if (page == null) return "=== (kein Fenster) ===\n";
         var text = new StringBuilder($"=== {page.Title} [{page.GetType().Name}] ===\n");
         Walk(page, text, 0);
+        if (Shell.Current is { FlyoutIsPresented: true } shell)
+        {
+            text.Append("--- Menü ---\n");
+            foreach (var item in MenuItems(shell)) text.Append($"[{item.Title}]\n");
+        }
         return text.Append(PhoneDialogs.Describe()).ToString();
     });
 
@@ -73,11 +79,11 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         var line = Describe(element);
         if (line != null) text.Append(new string(' ', depth * 2)).Append(line).Append('\n');
 
-        if (element is ItemsView itemsView)
+        if (ItemsOf(element) is var (items, template))
         {
-            foreach (var item in itemsView.ItemsSource ?? Array.Empty<object>())
+            foreach (var item in items)
             {
-                if (CreateItem(itemsView.ItemTemplate, item, itemsView) is { } view)
+                if (CreateItem(template, item, (BindableObject)element) is { } view)
                 {
                     Walk(view, text, depth + 1);
                 }
@@ -92,6 +98,16 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
             }
         }
     }
+
+    /// <summary>
+    /// The items and item template of a list (collection view or list view).
+    /// </summary>
+    private static (IEnumerable<object> Items, DataTemplate? Template)? ItemsOf(object element) => element switch
+    {
+        ItemsView view => ((view.ItemsSource ?? Array.Empty<object>()).Cast<object>(), view.ItemTemplate),
+        ListView view => ((view.ItemsSource ?? Array.Empty<object>()).Cast<object>(), view.ItemTemplate),
+        _ => null,
+    };
 
     private static View? CreateItem(DataTemplate? template, object item, BindableObject container)
     {
@@ -135,6 +151,10 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 return PhoneDialogs.Answer(argument) ? null : $"Keine Schaltfläche im Dialog: {argument}";
             case "scan":
                 return Scan(page, argument) ? null : "Keine Kamera auf der Seite.";
+            case "menu":
+                if (Shell.Current == null) return "Kein Menü auf dieser Seite.";
+                Shell.Current.FlyoutIsPresented = true;
+                return null;
             case "check":
                 if (Find(page, e => e is Layout l && Contains(l, argument) && l.Children.OfType<CheckBox>().Any()) is not Layout row) return $"Kein Kontrollkästchen: {argument}";
                 var box = row.Children.OfType<CheckBox>().First();
@@ -172,8 +192,21 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         _ => null,
     };
 
+    private static IEnumerable<BaseShellItem> MenuItems(Shell shell)
+        => shell.Items.Where(i => i.IsVisible && i.FlyoutItemIsVisible).Cast<BaseShellItem>();
+
     private static bool Tap(Page page, string text)
     {
+        if (Shell.Current is { FlyoutIsPresented: true } shell)
+        {
+            if (MenuItems(shell).FirstOrDefault(i => Matches(i.Title, text)) is ShellItem item)
+            {
+                shell.FlyoutIsPresented = false;
+                shell.CurrentItem = item;
+                return true;
+            }
+            shell.FlyoutIsPresented = false;
+        }
         if (Find(page, e => e is Button b && Matches(b.Text, text)) is Button button)
         {
             ((IButton)button).Clicked();
@@ -187,8 +220,46 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 .Invoke(tap, [tappable, null]);
             return true;
         }
-        return false;
+        return TapListItem(page, text);
     }
+
+    /// <summary>
+    /// A list item that shows the text: a list view reports the tap, a collection view selects it.
+    /// </summary>
+    private static bool TapListItem(Page page, string text)
+    {
+        object? chosen = null;
+        var list = Find(page, e => ItemsOf(e) is var (items, template) &&
+            (chosen = items.FirstOrDefault(item => CreateItem(template, item, (BindableObject)e) is { } v && Contains(v, text))) != null);
+        if (list == null || chosen == null) return false;
+        switch (list)
+        {
+            case ListView listView:
+                var index = listView.ItemsSource.Cast<object>().ToList().IndexOf(chosen);
+                typeof(ListView).GetMethod("NotifyRowTapped", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, [typeof(int), typeof(Cell)])!
+                    .Invoke(listView, [index, null]);
+                break;
+            case SelectableItemsView selectable:
+                selectable.SelectedItem = chosen;
+                break;
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Toasts of the app's toolkit appear on the screen as they are shown.
+    /// </summary>
+    private void ListenToToasts()
+    {
+        var toast = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("CommunityToolkit.Maui.Alerts.Toast")).FirstOrDefault(t => t != null);
+        var shown = toast?.GetEvent("Shown");
+        if (shown == null) return;
+        var handler = Delegate.CreateDelegate(shown.EventHandlerType!, this, typeof(TextScreen).GetMethod(nameof(ShowToast), BindingFlags.Instance | BindingFlags.NonPublic)!);
+        shown.AddEventHandler(null, handler);
+    }
+
+    private void ShowToast(object? sender, object toast)
+        => output.WriteLine($"[Toast] {toast.GetType().GetProperty("Text")?.GetValue(toast)}");
 
     private static bool Matches(string? actual, string wanted)
         => actual != null && actual.Trim().Equals(wanted, StringComparison.OrdinalIgnoreCase);
