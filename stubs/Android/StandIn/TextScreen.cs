@@ -142,10 +142,15 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
             case "tap":
                 return Tap(page, argument) ? null : $"Nichts zum Tippen: {argument}";
             case "type":
+                // "type <placeholder> = <text>", or "type <placeholder> <text>" when the text
+                // starts after the field's placeholder.
                 var parts = argument.Split('=', 2);
-                var field = Find(page, e => e is InputView input && Matches(Placeholder(input), parts[0].Trim())) as InputView;
+                var field = parts.Length == 2
+                    ? Find(page, e => e is InputView input && Matches(Placeholder(input), parts[0].Trim())) as InputView
+                    : Find(page, e => e is InputView input && Placeholder(input) is { Length: > 0 } p
+                        && argument.StartsWith(p + " ", StringComparison.OrdinalIgnoreCase)) as InputView;
                 if (field == null) return $"Kein Eingabefeld: {parts[0].Trim()}";
-                field.Text = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+                field.Text = parts.Length == 2 ? parts[1].Trim() : argument[(Placeholder(field)!.Length + 1)..].Trim();
                 return null;
             case "answer":
                 return PhoneDialogs.Answer(argument) ? null : $"Keine Schaltfläche im Dialog: {argument}";
