@@ -243,7 +243,7 @@ public partial class App : Application, IApplication
             .AddSingleton<IModelSynchronisationService, ModelSynchronisationService>()
             .AddSingleton<IModelRegistrationService, ModelRegistrationService>();
 
-        SyncServer.Contracts.Rest.RestClientBase.BaseUrl = "https://sync.example/";
+        SyncServer.Contracts.Rest.RestClientBase.BaseUrl = Environment.GetEnvironmentVariable("ELVORO_BACKEND_URL") ?? "https://sync.example/";
         SyncServer.Contracts.Rest.RestClientBase.RequestTimeoutInSeconds = 60;
     }
 

@@ -16,6 +16,12 @@ public class QrCodeService(ISimpleEncryptionV2Service simpleEncryptionService) :
         => _simpleEncryptionService.Decrypt(RemovePrefix(qrCodeUtf8), pin);
 
     /// <summary>
+    /// The text a shop hands over in the code: the registration token encrypted with the PIN.
+    /// </summary>
+    public string CreateUtf8QrCode(string registrationToken, string pin)
+        => Prefix + _simpleEncryptionService.Encrypt(registrationToken, pin);
+
+    /// <summary>
     /// Text without the prefix is returned unchanged.
     /// </summary>
     public string RemovePrefix(string qrCodeUtf8)

@@ -11,6 +11,7 @@ namespace ElvoRo.Tests;
 /// How RestClientBase turns the backend's answers into results or RestExceptions, through the
 /// customer client against a one-answer HTTP server on loopback.
 /// </summary>
+[Collection("RestClientBase.BaseUrl")]
 public class RestClientErrorTests
 {
     [Fact]

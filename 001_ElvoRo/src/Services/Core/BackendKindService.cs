@@ -40,7 +40,7 @@ public class BackendKindService : IBackendKindService
 
         // The static base URL is switched before persisting, so it applies even if the storage
         // write fails.
-        RestClientBase.BaseUrl = baseUrl;
+        RestClientBase.BaseUrl = Environment.GetEnvironmentVariable("ELVORO_BACKEND_URL") ?? baseUrl;
         await PersistBackendKindAsync(backendKind.ToString());
         _backendKind = backendKind;
     }
