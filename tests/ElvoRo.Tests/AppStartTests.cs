@@ -28,23 +28,27 @@ public class AppStartTests : IDisposable
     /// </summary>
     private async Task<string> RunAppAsync(params string[] commands)
     {
-        var start = new ProcessStartInfo("dotnet", $"\"{typeof(App).Assembly.Location}\"")
+        // The app's own output folder: this one also holds the web server's framework choices.
+        var testOutput = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+        var app = Path.Combine(testOutput.Parent!.Parent!.Parent!.Parent!.Parent!.FullName,
+            "001_ElvoRo", "bin", testOutput.Parent.Name, testOutput.Name, Path.GetFileName(typeof(App).Assembly.Location));
+        var start = new ProcessStartInfo("dotnet", $"\"{app}\"")
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
             RedirectStandardError = true,
             Environment = { ["ELVORO_DATA_DIR"] = _phone },
         };
-        using var app = Process.Start(start)!;
+        using var process = Process.Start(start)!;
         foreach (var command in commands)
         {
-            await app.StandardInput.WriteLineAsync(command);
+            await process.StandardInput.WriteLineAsync(command);
         }
-        app.StandardInput.Close();
+        process.StandardInput.Close();
 
-        var output = app.StandardOutput.ReadToEndAsync();
+        var output = process.StandardOutput.ReadToEndAsync();
         using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(120));
-        await app.WaitForExitAsync(timeout.Token);
+        await process.WaitForExitAsync(timeout.Token);
         return await output;
     }
 }
