@@ -39,6 +39,7 @@ public partial class AppShell : Shell
         // XAML see the view model immediately.
         BindingContext = _viewModel = App.GetViewModel<AppShellViewModel>();
         InitializeComponent();
+        FlyoutHeaderTemplate = CreateFlyoutHeaderTemplate();
 
         RegisterRoute<RegisterUserPage>();
         RegisterRoute<RegisterPage>();

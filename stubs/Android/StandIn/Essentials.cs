@@ -115,7 +115,8 @@ internal sealed class PhoneDeviceInfo : IDeviceInfo
     public Version Version => new(14, 0);
     public DevicePlatform Platform => DevicePlatform.Android;
     public DeviceIdiom Idiom => DeviceIdiom.Phone;
-    public DeviceType DeviceType => DeviceType.Virtual;
+    // A phone with a camera (the text screen's `scan`), so the app takes no emulator shortcuts.
+    public DeviceType DeviceType => DeviceType.Physical;
 }
 
 internal sealed class PhoneAppInfo(System.Reflection.Assembly app) : IAppInfo

@@ -41,6 +41,8 @@ public static class StandInDevice
         DataFolder = Directory.CreateDirectory(Environment.GetEnvironmentVariable("ELVORO_DATA_DIR") is { Length: > 0 } dir
             ? dir : Path.Combine(Environment.CurrentDirectory, ".elvoro-phone")).FullName;
         Environment.SetEnvironmentVariable("HOME", DataFolder);
+        // The phone's documents folder exists, as on Android (.NET reports a missing one as "").
+        Directory.CreateDirectory(Path.Combine(DataFolder, "Documents"));
 
         Ui = new UiThread();
         var dispatcher = new UiDispatcher(Ui);

@@ -12,24 +12,52 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
     private string _shown = string.Empty;
 
     /// <summary>
-    /// Commands: tap     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;text    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt;, type     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;placeholder    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt; =     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;text    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt;, check     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;text    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt;, answer     /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputlt;button    /// Commands: tap &lt;text&gt;, type &lt;placeholder&gt; = &lt;text&gt;, back, quit. The end of the inputgt;,
-    /// back, quit. The end of the input
-    /// ends the program.
+    /// Commands: tap, type, check, scan, answer, menu, back, wait &lt;text&gt;, quit (see README). The
+    /// end of the input ends the program. Meanwhile the screen keeps showing what changes by itself
+    /// (answers from the network, dialogs).
     /// </summary>
     public void Run(TextReader input)
     {
         ListenToToasts();
         ShowWhenSettled();
+        using var stop = new CancellationTokenSource();
+        var watcher = new Thread(() =>
+        {
+            while (!stop.Token.WaitHandle.WaitOne(300))
+            {
+                lock (_printing) ShowWhenSettled();
+            }
+        }) { IsBackground = true };
+        watcher.Start();
         string? line;
         while ((line = input.ReadLine()) != null)
         {
             line = line.Trim();
             if (line.Length == 0) continue;
             if (line == "quit") break;
-            var result = ui.Invoke(() => Execute(line));
-            if (result != null) output.WriteLine(result);
-            ShowWhenSettled();
+            lock (_printing)
+            {
+                var result = line.StartsWith("wait ", StringComparison.Ordinal) ? Wait(line[5..].Trim()) : ui.Invoke(() => Execute(line));
+                if (result != null) output.WriteLine(result);
+                ShowWhenSettled();
+            }
         }
+        stop.Cancel();
+    }
+
+    private readonly object _printing = new();
+
+    /// <summary>
+    /// Waits up to a minute until the screen shows the text.
+    /// </summary>
+    private string? Wait(string text)
+    {
+        for (var i = 0; i < 300; i++)
+        {
+            if (Render().Contains(text, StringComparison.OrdinalIgnoreCase)) return null;
+            Thread.Sleep(200);
+        }
+        return $"Nicht erschienen: {text}";
     }
 
     /// <summary>
@@ -62,16 +90,48 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         if (Shell.Current is { FlyoutIsPresented: true } shell)
         {
             text.Append("--- Menü ---\n");
+            if (MenuHeader(shell) is { } header) Walk(header, text, 0);
             foreach (var item in MenuItems(shell)) text.Append($"[{item.Title}]\n");
         }
         return text.Append(PhoneDialogs.Describe()).ToString();
     });
 
+    private Shell? _menuHeaderOf;
+    private View? _menuHeader;
+
+    /// <summary>
+    /// The menu's header, made once per shell from its template and bound as the shell is.
+    /// </summary>
+    private View? MenuHeader(Shell shell)
+    {
+        if (_menuHeaderOf != shell)
+        {
+            _menuHeaderOf = shell;
+            _menuHeader = shell.FlyoutHeader as View ?? shell.FlyoutHeaderTemplate?.CreateContent() as View;
+            if (_menuHeader != null && _menuHeader.Parent == null) _menuHeader.Parent = shell;
+        }
+        return _menuHeader;
+    }
+
     private static Page? CurrentPage()
     {
         var root = Application.Current?.Windows.FirstOrDefault()?.Page;
-        return root is Shell shell ? shell.CurrentPage ?? shell : root;
+        // As Android's shell renderer does, the shown section's content page is made when shown.
+        if (root is Shell { CurrentPage: null, CurrentItem.CurrentItem.CurrentItem: IShellContentController content })
+        {
+            content.GetOrCreateContent();
+        }
+        var page = root is Shell shell ? shell.CurrentPage ?? shell : root;
+
+        // A page the phone shows is on the platform, so alerts it was asked for come up now.
+        foreach (var shown in new[] { root, page }.OfType<Page>().Where(x => !(bool)_isPlatformEnabled.GetValue(x)!))
+        {
+            _isPlatformEnabled.SetValue(shown, true);
+        }
+        return page;
     }
+
+    private static readonly PropertyInfo _isPlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)!;
 
     private static void Walk(object element, StringBuilder text, int depth)
     {
@@ -158,6 +218,14 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 return Scan(page, argument) ? null : "Keine Kamera auf der Seite.";
             case "menu":
                 if (Shell.Current == null) return "Kein Menü auf dieser Seite.";
+                // The page's own menu button (an icon running the app's OpenMenuCommand) if it
+                // draws one, else the shell's.
+                var openMenu = Application.Current?.GetType().GetProperty("OpenMenuCommand")?.GetValue(Application.Current);
+                if (openMenu != null && Find(page, e => e is View { IsVisible: true } v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any(g => g.Command == openMenu)) is View menuButton)
+                {
+                    SendTapped(menuButton);
+                    return null;
+                }
                 Shell.Current.FlyoutIsPresented = true;
                 return null;
             case "check":
@@ -219,13 +287,20 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         }
         if (Find(page, e => e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && Contains(v, text)) is View tappable)
         {
-            // SendTapped (internal) raises Tapped and runs the command, as a real tap does.
-            var tap = tappable.GestureRecognizers.OfType<TapGestureRecognizer>().First();
-            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!
-                .Invoke(tap, [tappable, null]);
+            SendTapped(tappable);
             return true;
         }
         return TapListItem(page, text);
+    }
+
+    /// <summary>
+    /// SendTapped (internal) raises Tapped and runs the command, as a real tap does.
+    /// </summary>
+    private static void SendTapped(View tappable)
+    {
+        var tap = tappable.GestureRecognizers.OfType<TapGestureRecognizer>().First();
+        typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!
+            .Invoke(tap, [tappable, null]);
     }
 
     /// <summary>
