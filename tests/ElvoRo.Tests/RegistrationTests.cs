@@ -98,11 +98,17 @@ public class RegistrationTests : IAsyncLifetime
         lock (_store.Lock) return _shop.Credentials(_customerId);
     }
 
+    private Task<string> Register(string backendUrl, string pin, params string[] then)
+        => AppProcess.RunAsync(_phone, backendUrl, [.. RegisterCommands(Credentials().QrCodeBase64, pin), .. then]);
+
     /// <summary>
     /// From the start: register, accept the privacy terms, scan the shop's code, type the PIN.
     /// </summary>
-    private Task<string> Register(string backendUrl, string pin, params string[] then)
-        => AppProcess.RunAsync(_phone, backendUrl,
-            ["tap Registrieren", "tap Akzeptieren und fortfahren", $"scan {Credentials().QrCodeBase64}",
-             .. pin.Select(digit => $"tap {digit}"), "tap Ok", .. then]);
+    public static string[] RegisterCommands(string qrCode, string pin)
+        => ["tap Registrieren", "tap Akzeptieren und fortfahren", $"scan {qrCode}", .. PinCommands(pin)];
+
+    /// <summary>
+    /// Types the PIN on the keypad and confirms it.
+    /// </summary>
+    public static string[] PinCommands(string pin) => [.. pin.Select(digit => $"tap {digit}"), "tap Ok"];
 }

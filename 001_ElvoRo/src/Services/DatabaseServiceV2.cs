@@ -57,6 +57,12 @@ namespace ElvoRo.Services
 
          try
          {
+            // The login row holds the PIN the app checks: a wrong old PIN changes nothing.
+            using (var check = _unitOfWorkFactory())
+            {
+               if ((await check.Repository<LoginEntityV2>().GetSingleOrDefaultAsync())?.Pin != oldPassword) return false;
+            }
+
             var dbContext = DatabaseContextBase.GetDatabaseContextV2(oldPassword, dbPath);
             using (var connection = (SqliteConnection)dbContext.Database.GetDbConnection())
             {
@@ -76,6 +82,11 @@ namespace ElvoRo.Services
             // Opens a new context with the new password so that later callers get a context that
             // works.
             DatabaseContextBase.GetDatabaseContextV2(newPassword, dbPath);
+
+            using var unitOfWork = _unitOfWorkFactory();
+            var login = await unitOfWork.Repository<LoginEntityV2>().GetSingleOrDefaultAsync();
+            login!.Pin = newPassword;
+            await unitOfWork.SaveChangesAsync();
             return true;
          }
          catch

@@ -6,6 +6,8 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using System.Windows.Input;
 using ElvoRo.Views;
+using ElvoRo.Services.Core;
+using Microsoft.Maui.Storage;
 
 namespace ElvoRo.ViewModels;
 
@@ -70,6 +72,10 @@ public class PinAendernViewModel : ViewModelBase
 
             if (status)
             {
+                // A saved PIN follows the change, so the next start still unlocks by itself.
+                if (await SecureStorageService.GetBoolAsync(LoginService._secureStoragePinCheckBoxState))
+                    await SecureStorage.SetAsync(LoginService._secureStoragePinKey, NewPin);
+
                 // Navigation to HomePage is posted to the main thread. Because of the return, the
                 // wrong-input alert is not shown in this case.
                 MainThread.BeginInvokeOnMainThread(async () =>
