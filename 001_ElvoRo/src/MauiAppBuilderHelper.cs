@@ -1,3 +1,4 @@
+using EditionApp.FirebaseInitializer;
 using CommunityToolkit.Maui;
 using ElvoRo.CustomControls;
 using ElvoRo.Interfaces;
@@ -55,6 +56,7 @@ public static class MauiAppBuilderHelper
             .UseSkiaSharp()
             .RegisterServices()
             .RegisterPlatformSpecificServices()
+            .RegisterFirebaseServices()
             .RegisterHandlers()
             .ConfigureFonts(fonts =>
             {

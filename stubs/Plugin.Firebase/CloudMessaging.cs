@@ -118,10 +118,11 @@ namespace Plugin.Firebase.Core.Platforms.Android
     public static class CrossFirebase
     {
         /// <summary>
-        /// Firebase needs no setup on the stand-in device.
+        /// As Firebase does when the app starts, the device gets its push token (TokenChanged).
         /// </summary>
         public static void Initialize(Activity activity)
         {
+            _ = Plugin.Firebase.CloudMessaging.CrossFirebaseCloudMessaging.Current.GetTokenAsync();
         }
     }
 }

@@ -136,6 +136,10 @@ public sealed class ShopApi(ShopStore store)
         }
 
         var customerId = Authenticate(context.Request);
+        if (customerId is { } id && _store.Accounts.TryGetValue(id, out var account) && account.Deactivated)
+        {
+            Account(account.RegistrationToken);
+        }
 
         // Calls a customer's device makes (a branch may make the downloads too).
         switch (method, first, second)

@@ -12,7 +12,14 @@ public static class AppProcess
     /// Starts the program on the phone's data folder, types the commands and returns everything
     /// the screen showed.
     /// </summary>
-    public static async Task<string> RunAsync(string phone, string? backendUrl, params string[] commands)
+    public static Task<string> RunAsync(string phone, string? backendUrl, params string[] commands)
+        => RunAsync(phone, backendUrl, commands.Cast<object>().ToArray());
+
+    /// <summary>
+    /// As above; an action among the commands runs once the screen shows what the last `wait`
+    /// before it waited for (a change on the shop's side while the app runs).
+    /// </summary>
+    public static async Task<string> RunAsync(string phone, string? backendUrl, params object[] steps)
     {
         // The app's own output folder: the test folder also holds the web server's framework choices.
         var testOutput = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
@@ -30,15 +37,40 @@ public static class AppProcess
             start.Environment["ELVORO_BACKEND_URL"] = backendUrl;
         }
         using var process = Process.Start(start)!;
-        foreach (var command in commands)
+        var screen = new System.Text.StringBuilder();
+        var reading = Task.Run(async () =>
         {
+            var buffer = new char[4096];
+            int read;
+            while ((read = await process.StandardOutput.ReadAsync(buffer)) > 0)
+            {
+                lock (screen) screen.Append(buffer, 0, read);
+            }
+        });
+        string? waitedFor = null;
+        foreach (var step in steps)
+        {
+            if (step is Action action)
+            {
+                for (var i = 0; i < 600 && waitedFor != null && !Shown(screen, waitedFor); i++) await Task.Delay(100);
+                action();
+                continue;
+            }
+            var command = (string)step;
+            if (command.StartsWith("wait ", StringComparison.Ordinal)) waitedFor = command[5..];
             await process.StandardInput.WriteLineAsync(command);
+            await process.StandardInput.FlushAsync();
         }
         process.StandardInput.Close();
 
-        var output = process.StandardOutput.ReadToEndAsync();
-        using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(120));
+        using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(180));
         await process.WaitForExitAsync(timeout.Token);
-        return await output;
+        await reading;
+        lock (screen) return screen.ToString();
+    }
+
+    private static bool Shown(System.Text.StringBuilder screen, string text)
+    {
+        lock (screen) return screen.ToString().Contains(text, StringComparison.OrdinalIgnoreCase);
     }
 }

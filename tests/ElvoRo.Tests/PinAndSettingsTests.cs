@@ -1,7 +1,5 @@
-using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json.Linq;
 using ElvoRo.Resources;
-using TalviRexServer;
 using static ElvoRo.Tests.RegistrationTests;
 
 namespace ElvoRo.Tests;
@@ -10,9 +8,9 @@ namespace ElvoRo.Tests;
 /// Unlocking, the saved PIN, pausing notifications and changing the PIN, from the program's
 /// start on a phone registered once against the shop's backend replacement.
 /// </summary>
-public class PinAndSettingsTests(PinAndSettingsTests.RegisteredPhone registered) : IClassFixture<PinAndSettingsTests.RegisteredPhone>, IDisposable
+public class PinAndSettingsTests(RegisteredPhone registered) : IClassFixture<RegisteredPhone>, IDisposable
 {
-    private const string Pin = "2468";
+    private const string Pin = RegisteredPhone.Pin;
     private readonly string _phone = registered.CopyOfPhone();
 
     public void Dispose() => Directory.Delete(_phone, true);
@@ -58,53 +56,4 @@ public class PinAndSettingsTests(PinAndSettingsTests.RegisteredPhone registered)
 
     private static string[] OpenSettings()
         => [.. PinCommands(Pin), "wait [HomePage]", "menu", $"tap {Labels.Settings}", "wait [SettingAndInfoPage]", $"tap {Labels.Settings}", $"wait {Labels.ChangePIN}"];
-
-    /// <summary>
-    /// The shop's backend with one customer, and a phone registered with her code and PIN.
-    /// </summary>
-    public sealed class RegisteredPhone : IAsyncLifetime
-    {
-        private readonly ShopStore _store = new();
-        private readonly string _phone = Directory.CreateTempSubdirectory("elvoro-phone").FullName;
-        private WebApplication _server;
-
-        public string BackendUrl => _server.Urls.Single() + "/";
-
-        public async Task InitializeAsync()
-        {
-            _server = ShopServer.Create(["--urls", "http://127.0.0.1:0"], _store);
-            await _server.StartAsync();
-            var shop = new ShopApi(_store);
-            var customerId = Guid.NewGuid();
-            shop.Create("Customers", JObject.FromObject(new { Id = customerId, FirstName = "Maria", LastName = "Muster" }), new CustomerAccount
-            {
-                CustomerId = customerId, RegistrationToken = Guid.NewGuid().ToString("N"), Pin = Pin,
-            });
-            var screen = await AppProcess.RunAsync(_phone, BackendUrl, [.. RegisterCommands(shop.Credentials(customerId).QrCodeBase64, Pin), "wait [HomePage]"]);
-            Assert.Contains("[HomePage]", screen);
-        }
-
-        public async Task DisposeAsync()
-        {
-            await _server.DisposeAsync();
-            Directory.Delete(_phone, true);
-        }
-
-        public string CopyOfPhone()
-        {
-            var copy = Directory.CreateTempSubdirectory("elvoro-phone").FullName;
-            foreach (var file in Directory.GetFiles(_phone, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(copy, Path.GetRelativePath(_phone, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target)!);
-                File.Copy(file, target);
-            }
-            return copy;
-        }
-
-        public JObject Device()
-        {
-            lock (_store.Lock) return _store.Kind("Devices").Values.Single().Data;
-        }
-    }
 }

@@ -228,6 +228,20 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 }
                 Shell.Current.FlyoutIsPresented = true;
                 return null;
+            case "push":
+                // A push from the shop arrives while the app runs (the push service's stand-in
+                // hands it to the app).
+                var messaging = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("Plugin.Firebase.CloudMessaging.CrossFirebaseCloudMessaging")).FirstOrDefault(t => t != null);
+                var push = messaging?.Assembly.GetType("Plugin.Firebase.CloudMessaging.EventArgs.FCMNotification");
+                if (messaging == null || push == null) return "Kein Push-Dienst.";
+                var current = messaging.GetProperty("Current")!.GetValue(null)!;
+                current.GetType().GetMethod("OnMessageReceived")!.Invoke(current, [Activator.CreateInstance(push, argument, null, new Dictionary<string, string>())]);
+                return null;
+            case "refresh":
+                // Pulling the page down: its refresh view starts refreshing and runs its command.
+                if (Find(page, e => e is RefreshView { IsEnabled: true }) is not RefreshView pull) return "Nichts zum Aktualisieren.";
+                pull.IsRefreshing = true;
+                return null;
             case "check":
                 if (Find(page, e => e is Layout l && Contains(l, argument) && l.Children.OfType<CheckBox>().Any()) is not Layout row) return $"Kein Kontrollkästchen: {argument}";
                 var box = row.Children.OfType<CheckBox>().First();

@@ -1,0 +1,72 @@
+using Microsoft.AspNetCore.Builder;
+using Newtonsoft.Json.Linq;
+using TalviRexServer;
+using static ElvoRo.Tests.RegistrationTests;
+
+namespace ElvoRo.Tests;
+
+/// <summary>
+/// The shop's backend with one customer (and a past appointment), and a phone registered with her
+/// code and PIN.
+/// </summary>
+public sealed class RegisteredPhone : IAsyncLifetime
+{
+    public const string Pin = "2468";
+
+    private readonly ShopStore _store = new();
+    private readonly string _phone = Directory.CreateTempSubdirectory("elvoro-phone").FullName;
+    private WebApplication _server;
+
+    public string BackendUrl => _server.Urls.Single() + "/";
+
+    public ShopStore Store => _store;
+
+    /// <summary>
+    /// The shop's side: what a branch session would change, made in-process.
+    /// </summary>
+    public ShopApi Shop { get; private set; }
+
+    public Guid CustomerId { get; private set; }
+
+    public async Task InitializeAsync()
+    {
+        _server = ShopServer.Create(["--urls", "http://127.0.0.1:0"], _store);
+        await _server.StartAsync();
+        var shop = Shop = new ShopApi(_store);
+        var customerId = CustomerId = Guid.NewGuid();
+        _store.AvailableFeatures = [.. Enum.GetValues<TalviRex.Contracts.Next.Dtos.SubDtos.AvailableFeatureV2ApiDTO>().Cast<int>()];
+        shop.Create("Customers", JObject.FromObject(new { Id = customerId, FirstName = "Maria", LastName = "Muster" }), new CustomerAccount
+        {
+            CustomerId = customerId, RegistrationToken = Guid.NewGuid().ToString("N"), Pin = Pin,
+        });
+        shop.Create("Appointments", JObject.FromObject(new
+        {
+            Id = Guid.NewGuid(), CustomerId = customerId, Title = "Sehtest", Start = DateTime.UtcNow.AddDays(-30), End = DateTime.UtcNow.AddDays(-30).AddHours(1),
+        }));
+        var screen = await AppProcess.RunAsync(_phone, BackendUrl, [.. RegisterCommands(shop.Credentials(customerId).QrCodeBase64, Pin), "wait [HomePage]"]);
+        Assert.Contains("[HomePage]", screen);
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _server.DisposeAsync();
+        Directory.Delete(_phone, true);
+    }
+
+    public string CopyOfPhone()
+    {
+        var copy = Directory.CreateTempSubdirectory("elvoro-phone").FullName;
+        foreach (var file in Directory.GetFiles(_phone, "*", SearchOption.AllDirectories))
+        {
+            var target = Path.Combine(copy, Path.GetRelativePath(_phone, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target)!);
+            File.Copy(file, target);
+        }
+        return copy;
+    }
+
+    public JObject Device()
+    {
+        lock (_store.Lock) return _store.Kind("Devices").Values.Single().Data;
+    }
+}
