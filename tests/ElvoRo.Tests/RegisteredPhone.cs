@@ -6,8 +6,8 @@ using static ElvoRo.Tests.RegistrationTests;
 namespace ElvoRo.Tests;
 
 /// <summary>
-/// The shop's backend with one customer (and a past appointment), and a phone registered with her
-/// code and PIN.
+/// The shop's backend with one customer (her branch, doctors and a past appointment), and a phone
+/// registered with her code and PIN.
 /// </summary>
 public sealed class RegisteredPhone : IAsyncLifetime
 {
@@ -28,6 +28,8 @@ public sealed class RegisteredPhone : IAsyncLifetime
 
     public Guid CustomerId { get; private set; }
 
+    public Guid BranchId { get; private set; }
+
     public async Task InitializeAsync()
     {
         _server = ShopServer.Create(["--urls", "http://127.0.0.1:0"], _store);
@@ -35,7 +37,23 @@ public sealed class RegisteredPhone : IAsyncLifetime
         var shop = Shop = new ShopApi(_store);
         var customerId = CustomerId = Guid.NewGuid();
         _store.AvailableFeatures = [.. Enum.GetValues<TalviRex.Contracts.Next.Dtos.SubDtos.AvailableFeatureV2ApiDTO>().Cast<int>()];
-        shop.Create("Customers", JObject.FromObject(new { Id = customerId, FirstName = "Maria", LastName = "Muster" }), new CustomerAccount
+        var branchId = BranchId = Guid.NewGuid();
+        shop.Create("Branches", JObject.FromObject(new
+        {
+            Id = branchId, Name = "Filiale Lindenallee",
+            Communication = new { Telephone = "+49 30 555", Email = "filiale@example.org", Url = "https://filiale.example.org" },
+            Address = new { StreetAndNo = "Lindenallee 2", City = "Berlin", Zip = "10115" },
+            OpeningHours = new[] { new { DayOfWeek = DayOfWeek.Monday, From = "09:00", To = "18:00" } },
+        }));
+        Guid earDoctor = Guid.NewGuid(), eyeDoctor = Guid.NewGuid();
+        shop.Create("Doctors", JObject.FromObject(new { Id = earDoctor, Name = "Dr. Ohr" }));
+        shop.Create("Doctors", JObject.FromObject(new { Id = eyeDoctor, Name = "Dr. Auge" }));
+        shop.Create("Customers", JObject.FromObject(new
+        {
+            Id = customerId, BranchId = branchId, FirstName = "Maria", LastName = "Muster",
+            Address = new { StreetAndNo = "Lindenweg 5", City = "Berlin", Zip = "10117", Country = "Deutschland" },
+            Doctors = new[] { new { DoctorType = 0, DoctorId = earDoctor }, new { DoctorType = 1, DoctorId = eyeDoctor } },
+        }), new CustomerAccount
         {
             CustomerId = customerId, RegistrationToken = Guid.NewGuid().ToString("N"), Pin = Pin,
         });

@@ -303,6 +303,11 @@ public partial class MeineFilialePage : BaseContentPage<ElvoRo.ViewModels.MeineF
 			var root = new VerticalStackLayout();
 			root.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(15, 0, 0, 0));
 			root.SetValue(VisualElement.StyleProperty, StaticResource("FullStack"));
+			var day = new Label { FontFamily = "PoppinsBoldFont", FontSize = 14, WidthRequest = 30 };
+			day.SetBinding(Label.TextProperty, new Binding("DayOfWeek"));
+			var hours = new Label { FontSize = 14 };
+			hours.SetBinding(Label.TextProperty, new Binding("Hours"));
+			root.Children.Add(new HorizontalStackLayout { Children = { day, hours } });
 			return root;
 		}));
 		openingHours.SetValue(Expander.ContentProperty, openingHoursStack);

@@ -288,8 +288,9 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         {
             if (MenuItems(shell).FirstOrDefault(i => Matches(i.Title, text)) is ShellItem item)
             {
+                // As the platform's menu does: the shell navigates to the item (with its route's query).
+                ((IShellController)shell).OnFlyoutItemSelected(item);
                 shell.FlyoutIsPresented = false;
-                shell.CurrentItem = item;
                 return true;
             }
             shell.FlyoutIsPresented = false;
