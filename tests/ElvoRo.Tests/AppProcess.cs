@@ -19,7 +19,13 @@ public static class AppProcess
     /// As above; an action among the commands runs once the screen shows what the last `wait`
     /// before it waited for (a change on the shop's side while the app runs).
     /// </summary>
-    public static async Task<string> RunAsync(string phone, string? backendUrl, params object[] steps)
+    public static Task<string> RunAsync(string phone, string? backendUrl, params object[] steps)
+        => RunAsync(phone, backendUrl, new Dictionary<string, string>(), steps);
+
+    /// <summary>
+    /// As above, with more of the phone's settings (environment variables).
+    /// </summary>
+    public static async Task<string> RunAsync(string phone, string? backendUrl, IReadOnlyDictionary<string, string> settings, params object[] steps)
     {
         // The app's own output folder: the test folder also holds the web server's framework choices.
         var testOutput = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
@@ -32,6 +38,10 @@ public static class AppProcess
             RedirectStandardError = true,
             Environment = { ["ELVORO_DATA_DIR"] = phone },
         };
+        foreach (var (name, value) in settings)
+        {
+            start.Environment[name] = value;
+        }
         if (backendUrl != null)
         {
             start.Environment["ELVORO_BACKEND_URL"] = backendUrl;

@@ -44,6 +44,7 @@ public sealed class RegisteredPhone : IAsyncLifetime
             Communication = new { Telephone = "+49 30 555", Email = "filiale@example.org", Url = "https://filiale.example.org" },
             Address = new { StreetAndNo = "Lindenallee 2", City = "Berlin", Zip = "10115" },
             OpeningHours = new[] { new { DayOfWeek = DayOfWeek.Monday, From = "09:00", To = "18:00" } },
+            MakeAppointmentUrl = "https://termine.example.org/?filiale=7", AppointmentType = 1,
         }));
         Guid earDoctor = Guid.NewGuid(), eyeDoctor = Guid.NewGuid();
         shop.Create("Doctors", JObject.FromObject(new { Id = earDoctor, Name = "Dr. Ohr" }));
@@ -52,6 +53,7 @@ public sealed class RegisteredPhone : IAsyncLifetime
         {
             Id = customerId, BranchId = branchId, FirstName = "Maria", LastName = "Muster",
             Address = new { StreetAndNo = "Lindenweg 5", City = "Berlin", Zip = "10117", Country = "Deutschland" },
+            Communication = new { TelephoneMobile = "0170 123", Email = "maria@example.org" },
             Doctors = new[] { new { DoctorType = 0, DoctorId = earDoctor }, new { DoctorType = 1, DoctorId = eyeDoctor } },
         }), new CustomerAccount
         {

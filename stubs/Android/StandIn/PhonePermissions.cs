@@ -1,6 +1,7 @@
 // Stand-in for the Android platform: the runtime permissions of the stand-in phone. MAUI's
 // portable Permissions throw on a plain .NET runtime and offer no hook, so the phone patches its
-// answer in (Lib.Harmony): camera, calendar and notifications are granted, everything else denied.
+// answer in (Lib.Harmony): camera, calendar and notifications are granted, everything else denied,
+// and so is what the phone's user denies (ELVORO_DENIED_PERMISSIONS, e.g. "CalendarWrite").
 using System.Reflection;
 using HarmonyLib;
 using Microsoft.Maui.ApplicationModel;
@@ -16,6 +17,9 @@ internal static class PhonePermissions
         typeof(Permissions.CalendarWrite),
         typeof(Permissions.PostNotifications),
     ];
+
+    private static readonly string[] _denied = (Environment.GetEnvironmentVariable("ELVORO_DENIED_PERMISSIONS") ?? "")
+        .Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
 
     public static void Install()
     {
@@ -41,7 +45,8 @@ internal static class PhonePermissions
 
     private static bool Answer(object __instance, ref Task<PermissionStatus> __result)
     {
-        __result = Task.FromResult(_granted.Any(t => t.IsInstanceOfType(__instance)) ? PermissionStatus.Granted : PermissionStatus.Denied);
+        var granted = _granted.Any(t => t.IsInstanceOfType(__instance)) && !_denied.Contains(__instance.GetType().Name, StringComparer.OrdinalIgnoreCase);
+        __result = Task.FromResult(granted ? PermissionStatus.Granted : PermissionStatus.Denied);
         return false;
     }
 

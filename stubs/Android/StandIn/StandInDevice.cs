@@ -29,8 +29,9 @@ public static class StandInDevice
     /// </summary>
     public static void Run(Assembly app, TextReader input, TextWriter output)
     {
-        Boot(app, output);
-        new TextScreen(Ui, output).Run(input);
+        var screen = new ScreenOutput(output);
+        Boot(app, screen);
+        new TextScreen(Ui, screen).Run(input);
     }
 
     /// <summary>

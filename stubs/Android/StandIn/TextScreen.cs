@@ -37,7 +37,9 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
             if (line == "quit") break;
             lock (_printing)
             {
-                var result = line.StartsWith("wait ", StringComparison.Ordinal) ? Wait(line[5..].Trim()) : ui.Invoke(() => Execute(line));
+                var isWait = line.StartsWith("wait ", StringComparison.Ordinal);
+                if (!isWait) _commandStart = (output as ScreenOutput)?.Length ?? 0;
+                var result = isWait ? Wait(line[5..].Trim()) : ui.Invoke(() => Execute(line));
                 if (result != null) output.WriteLine(result);
                 ShowWhenSettled();
             }
@@ -46,15 +48,18 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
     }
 
     private readonly object _printing = new();
+    private int _commandStart;
 
     /// <summary>
-    /// Waits up to a minute until the screen shows the text.
+    /// Waits up to a minute until the screen shows the text (on the page, or printed since the
+    /// last command, such as a toast or what the phone opens).
     /// </summary>
     private string? Wait(string text)
     {
         for (var i = 0; i < 300; i++)
         {
-            if (Render().Contains(text, StringComparison.OrdinalIgnoreCase)) return null;
+            if (Render().Contains(text, StringComparison.OrdinalIgnoreCase)
+                || (output as ScreenOutput)?.Since(_commandStart).Contains(text, StringComparison.OrdinalIgnoreCase) == true) return null;
             Thread.Sleep(200);
         }
         return $"Nicht erschienen: {text}";
@@ -186,6 +191,7 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         Editor editor => $"<{editor.Placeholder}: {editor.Text}>",
         CheckBox box => box.IsChecked ? "[x]" : "[ ]",
         Switch toggle => toggle.IsToggled ? "(an)" : "(aus)",
+        WebView { Source: UrlWebViewSource { Url: { } url } } => $"(Web: {url})",
         _ => null,
     };
 
@@ -236,6 +242,13 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 if (messaging == null || push == null) return "Kein Push-Dienst.";
                 var current = messaging.GetProperty("Current")!.GetValue(null)!;
                 current.GetType().GetMethod("OnMessageReceived")!.Invoke(current, [Activator.CreateInstance(push, argument, null, new Dictionary<string, string>())]);
+                return null;
+            case "link":
+                // The web page on the screen follows a link: the web view reports the navigation.
+                if (Find(page, e => e is WebView) is not IWebViewController web) return "Keine Webseite auf der Seite.";
+                var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = argument }, argument);
+                web.SendNavigating(navigating);
+                if (!navigating.Cancel) web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, navigating.Source, argument, WebNavigationResult.Success));
                 return null;
             case "refresh":
                 // Pulling the page down: its refresh view starts refreshing and runs its command.
@@ -378,4 +391,41 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         }
         return fits(element) ? element : null;
     }
+}
+
+/// <summary>
+/// The phone's screen output, remembered so that `wait` also sees the lines printed beside the
+/// page.
+/// </summary>
+public sealed class ScreenOutput(TextWriter inner) : TextWriter
+{
+    private readonly StringBuilder _text = new();
+
+    public override Encoding Encoding => inner.Encoding;
+
+    public int Length
+    {
+        get { lock (_text) return _text.Length; }
+    }
+
+    public string Since(int start)
+    {
+        lock (_text) return _text.ToString(start, _text.Length - start);
+    }
+
+    public override void Write(char value)
+    {
+        lock (_text) _text.Append(value);
+        inner.Write(value);
+    }
+
+    public override void Write(string? value)
+    {
+        lock (_text) _text.Append(value);
+        inner.Write(value);
+    }
+
+    public override void WriteLine(string? value) => Write(value + NewLine);
+
+    public override void Flush() => inner.Flush();
 }
