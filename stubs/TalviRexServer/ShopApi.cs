@@ -135,7 +135,7 @@ public sealed class ShopApi(ShopStore store)
                 return PostDevice((JObject)body!);
         }
 
-        var customerId = Authenticate(context.Request);
+        var (customerId, deviceId) = Authenticate(context.Request);
         if (customerId is { } id && _store.Accounts.TryGetValue(id, out var account) && account.Deactivated)
         {
             Account(account.RegistrationToken);
@@ -145,9 +145,9 @@ public sealed class ShopApi(ShopStore store)
         switch (method, first, second)
         {
             case ("POST", "Devices", "SynchronizeCustomerDevice" or "SynchronizeCustomerDeviceV2") when customerId != null:
-                return Synchronize(customerId.Value, (JObject)body!, second == "SynchronizeCustomerDeviceV2");
+                return Synchronize(customerId.Value, deviceId!.Value, (JObject)body!, second == "SynchronizeCustomerDeviceV2");
             case ("PUT", "Messages", "UpdateCustomerMetadatas") when customerId != null:
-                UpdateCustomerMetadatas(customerId.Value, (JArray?)body);
+                UpdateCustomerMetadatas(customerId.Value, deviceId, (JArray?)body);
                 return null;
             case ("PUT", "Devices", "PauseNotification") when customerId != null:
                 OwnDevice(customerId.Value, (Guid)body!["DeviceId"]!).Data["PauseNotificationTill"] = body["PauseNotificationTill"];
@@ -186,17 +186,17 @@ public sealed class ShopApi(ShopStore store)
     }
 
     /// <summary>
-    /// The customer a bearer token was issued to, or null for a branch session; anything else is refused.
+    /// The session a bearer token opened (a customer's device, or a branch); anything else is refused.
     /// </summary>
-    private Guid? Authenticate(HttpRequest request)
+    private Session Authenticate(HttpRequest request)
     {
         var header = request.Headers.Authorization.ToString();
         if (!header.StartsWith("Bearer ", StringComparison.Ordinal)
-            || !_store.Sessions.TryGetValue(header["Bearer ".Length..], out var customerId))
+            || !_store.Sessions.TryGetValue(header["Bearer ".Length..], out var session))
         {
             throw new ApiException(HttpStatusCode.Unauthorized, "Nicht angemeldet.");
         }
-        return customerId;
+        return session;
     }
 
     private CustomerAccount Account(string? registrationToken)
@@ -238,7 +238,7 @@ public sealed class ShopApi(ShopStore store)
             jti = Guid.NewGuid(),
             exp = DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds()
         }) + ".";
-        _store.Sessions[token] = account.CustomerId;
+        _store.Sessions[token] = new Session(account.CustomerId, (Guid)login["DeviceId"]!);
         return token;
     }
 
@@ -266,21 +266,21 @@ public sealed class ShopApi(ShopStore store)
     /// <summary>
     /// The older forms answer without documents, which their response has no place for.
     /// </summary>
-    private JObject Synchronize(Guid customerId, JObject request, bool withDocuments)
+    private JObject Synchronize(Guid customerId, Guid deviceId, JObject request, bool withDocuments)
     {
-        var device = OwnDevice(customerId, (Guid)request["DeviceId"]!);
+        var device = OwnDevice(customerId, deviceId);
         if (request["DeviceChanges"] is JObject deviceChanges)
         {
-            _store.Put("Devices", device.Id, customerId, deviceChanges, fromCustomer: true);
+            _store.Put("Devices", device.Id, customerId, deviceChanges, byDevice: deviceId);
         }
         device.Data["LastAccessAt"] = DateTime.UtcNow;
         foreach (var message in request["CustomerMessageChanges"]?.Children<JObject>() ?? [])
         {
             message["CustomerId"] = customerId;
             message["CreatedAt"] = DateTime.UtcNow;
-            _store.Put("Messages", (Guid)message["Id"]!, customerId, message, fromCustomer: true);
+            _store.Put("Messages", (Guid)message["Id"]!, customerId, message, byDevice: deviceId);
         }
-        UpdateCustomerMetadatas(customerId, request["CustomerMetadataChanges"] as JArray);
+        UpdateCustomerMetadatas(customerId, deviceId, request["CustomerMetadataChanges"] as JArray);
 
         var since = request.Value<DateTime>("DeviceLastSyncFromServer").ToUniversalTime();
         var now = DateTime.UtcNow;
@@ -293,7 +293,7 @@ public sealed class ShopApi(ShopStore store)
         };
         foreach (var (kind, names) in CustomerKinds.Where(x => withDocuments || x.Key != "Documents"))
         {
-            response[names.Changes] = Changes(kind, since, x => x.CustomerId == customerId && !x.FromCustomer);
+            response[names.Changes] = Changes(kind, since, x => x.CustomerId == customerId && x.ChangedByDevice != deviceId);
         }
         foreach (var (kind, changes) in ShopKinds.Where(x => x.Value != null))
         {
@@ -312,7 +312,7 @@ public sealed class ShopApi(ShopStore store)
         };
     }
 
-    private void UpdateCustomerMetadatas(Guid customerId, JArray? metadatas)
+    private void UpdateCustomerMetadatas(Guid customerId, Guid? deviceId, JArray? metadatas)
     {
         foreach (var metadata in metadatas?.Children<JObject>() ?? [])
         {
@@ -327,7 +327,7 @@ public sealed class ShopApi(ShopStore store)
             {
                 changes["DeletedFromCustomerAt"] = DateTime.UtcNow;
             }
-            _store.Put("Messages", message.Id, customerId, changes, fromCustomer: true);
+            _store.Put("Messages", message.Id, customerId, changes, byDevice: deviceId);
         }
     }
 

@@ -18,10 +18,15 @@ public sealed class Record(Guid id, Guid? customerId, JObject data)
     public bool Deleted { get; set; }
 
     /// <summary>
-    /// The last change came from the customer's own device, so its sync does not send it back.
+    /// The customer's device that made the last change; its own sync does not send it back.
     /// </summary>
-    public bool FromCustomer { get; set; }
+    public Guid? ChangedByDevice { get; set; }
 }
+
+/// <summary>
+/// Who a bearer token was issued to: a customer's device, or a branch (both null).
+/// </summary>
+public readonly record struct Session(Guid? CustomerId, Guid? DeviceId);
 
 public sealed class CustomerAccount
 {
@@ -45,9 +50,9 @@ public sealed class ShopStore
     public Dictionary<Guid, byte[]> Files { get; } = [];
 
     /// <summary>
-    /// Bearer token to the customer it was issued to (null for a branch session).
+    /// Bearer token to the session it opened.
     /// </summary>
-    public Dictionary<string, Guid?> Sessions { get; } = [];
+    public Dictionary<string, Session> Sessions { get; } = [];
 
     public JObject EnterpriseCustomizing { get; set; } = new();
 
@@ -69,7 +74,7 @@ public sealed class ShopStore
     /// <summary>
     /// Adds or replaces a record; a change brings it back if it was deleted.
     /// </summary>
-    public Record Put(string kind, Guid id, Guid? customerId, JObject data, bool fromCustomer = false)
+    public Record Put(string kind, Guid id, Guid? customerId, JObject data, Guid? byDevice = null)
     {
         data["Id"] = id;
         var records = Kind(kind);
@@ -79,10 +84,10 @@ public sealed class ShopStore
             record.CustomerId = customerId ?? record.CustomerId;
             record.Deleted = false;
             record.ChangedAt = DateTime.UtcNow;
-            record.FromCustomer = fromCustomer;
+            record.ChangedByDevice = byDevice;
             return record;
         }
-        return records[id] = new Record(id, customerId, data) { FromCustomer = fromCustomer };
+        return records[id] = new Record(id, customerId, data) { ChangedByDevice = byDevice };
     }
 
     public bool Delete(string kind, Guid id)
@@ -90,14 +95,14 @@ public sealed class ShopStore
         if (!Kind(kind).TryGetValue(id, out var record) || record.Deleted) return false;
         record.Deleted = true;
         record.ChangedAt = DateTime.UtcNow;
-        record.FromCustomer = false;
+        record.ChangedByDevice = null;
         return true;
     }
 
     public string OpenBranchSession()
     {
         var token = Guid.NewGuid().ToString("N");
-        lock (Lock) Sessions[token] = null;
+        lock (Lock) Sessions[token] = new Session(null, null);
         return token;
     }
 }

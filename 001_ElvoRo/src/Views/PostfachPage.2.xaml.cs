@@ -23,7 +23,8 @@ public partial class PostfachPage : BaseContentPage<PostfachViewModel>
 
 	/// <summary>
 	/// Builds the mailbox in code: the inbox and sent tabs, one list each (rows from
-	/// CreateInboxItemCell; a tap opens the message) and the button for a new message.
+	/// CreateInboxItemCell; a tap opens the message, a swipe deletes it from its list) and the
+	/// button for a new message.
 	/// </summary>
 	[System.Diagnostics.CodeAnalysis.MemberNotNull(nameof(inboxListView), nameof(sentListView))]
 	private void InitializeComponent()
@@ -45,9 +46,9 @@ public partial class PostfachPage : BaseContentPage<PostfachViewModel>
 		tabs.Add(inboxTab, 0, 0);
 		tabs.Add(sentTab, 1, 0);
 
-		inboxListView = CreateMessageList(nameof(PostfachViewModel.InBoxMessages), nameof(PostfachViewModel.IsInboxVisible));
+		inboxListView = CreateMessageList(nameof(PostfachViewModel.InBoxMessages), nameof(PostfachViewModel.IsInboxVisible), nameof(PostfachViewModel.DeleteSelectedInBoxCommand));
 		inboxListView.ItemTapped += (_, e) => _viewModel.TapReadInBoxMessageCommand.Execute(e.Item);
-		sentListView = CreateMessageList(nameof(PostfachViewModel.SentMessages), nameof(PostfachViewModel.IsSentVisible));
+		sentListView = CreateMessageList(nameof(PostfachViewModel.SentMessages), nameof(PostfachViewModel.IsSentVisible), nameof(PostfachViewModel.DeleteSelectedSentCommand));
 		sentListView.ItemTapped += (_, e) => _viewModel.TapReadSentMessageCommand.Execute(e.Item);
 
 		var newMessage = new Button { Text = ElvoRo.Resources.Labels.WriteNewMessage };
@@ -60,12 +61,24 @@ public partial class PostfachPage : BaseContentPage<PostfachViewModel>
 		layout.Add(inboxListView, 0, 1);
 		layout.Add(sentListView, 0, 1);
 		layout.Add(newMessage, 0, 2);
-		Content = layout;
+		// Pulling the page down synchronises, as on the app's other pages.
+		var refreshView = new RefreshView { Content = layout };
+		refreshView.SetBinding(RefreshView.CommandProperty, nameof(PostfachViewModel.RefreshCommand));
+		refreshView.SetBinding(RefreshView.IsRefreshingProperty, nameof(PostfachViewModel.IsRefreshing));
+		Content = refreshView;
 	}
 
-	private ListView CreateMessageList(string itemsSource, string isVisible)
+	private ListView CreateMessageList(string itemsSource, string isVisible, string deleteCommand)
 	{
-		var list = new ListView { HasUnevenRows = true, ItemTemplate = new DataTemplate(CreateInboxItemCell) };
+		var list = new ListView { HasUnevenRows = true };
+		list.ItemTemplate = new DataTemplate(() =>
+		{
+			var cell = CreateInboxItemCell();
+			// The row's swipe action deletes from the list it stands in.
+			((SwipeView)cell.View).RightItems.OfType<SwipeItemView>().First()
+				.SetBinding(SwipeItemView.CommandProperty, new Binding($"BindingContext.{deleteCommand}", source: list));
+			return cell;
+		});
 		list.SetBinding(ItemsView<Cell>.ItemsSourceProperty, itemsSource);
 		list.SetBinding(IsVisibleProperty, isVisible);
 		return list;

@@ -191,7 +191,12 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         Editor editor => $"<{editor.Placeholder}: {editor.Text}>",
         CheckBox box => box.IsChecked ? "[x]" : "[ ]",
         Switch toggle => toggle.IsToggled ? "(an)" : "(aus)",
+        // An icon that does something when tapped shows as its image's name.
+        Image { Source: FileImageSource icon, Parent: View holder } image when image.GestureRecognizers.Concat(holder.GestureRecognizers).OfType<TapGestureRecognizer>().Any() => $"[{icon.File}]",
         WebView { Source: UrlWebViewSource { Url: { } url } } => $"(Web: {url})",
+        // An HTML page shows its text.
+        WebView { Source: HtmlWebViewSource { Html: { Length: > 0 } html } } => "(Web: " + System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(
+            System.Text.RegularExpressions.Regex.Replace(html, "(?is)<(head|style|script)\\b.*?</\\1>", ""), "<[^>]+>|\\s+", " ")).Trim() + ")",
         _ => null,
     };
 
@@ -249,6 +254,10 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = argument }, argument);
                 web.SendNavigating(navigating);
                 if (!navigating.Cancel) web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, navigating.Source, argument, WebNavigationResult.Success));
+                return null;
+            case "swipe":
+                // Swipes the list item that shows the text aside and taps its action.
+                if (!TapListItem(page, argument, swipe: true)) return $"Nichts zum Wischen: {argument}";
                 return null;
             case "refresh":
                 // Pulling the page down: its refresh view starts refreshing and runs its command.
@@ -313,8 +322,14 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
             ((IButton)button).Clicked();
             return true;
         }
-        if (Find(page, e => e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && Contains(v, text)) is View tappable)
+        Func<object, bool> tappableWithText = e => e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && Contains(v, text);
+        if (Find(page, tappableWithText) is View tappable)
         {
+            // The finger lands on the innermost tappable element that shows the text.
+            while (((IVisualTreeElement)tappable).GetVisualChildren().Select(c => Find(c, tappableWithText)).FirstOrDefault(x => x != null) is View inner)
+            {
+                tappable = inner;
+            }
             SendTapped(tappable);
             return true;
         }
@@ -334,12 +349,26 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
     /// <summary>
     /// A list item that shows the text: a list view reports the tap, a collection view selects it.
     /// </summary>
-    private static bool TapListItem(Page page, string text)
+    private static bool TapListItem(Page page, string text, bool swipe = false)
     {
         object? chosen = null;
+        View? cell = null;
         var list = Find(page, e => ItemsOf(e) is var (items, template) &&
-            (chosen = items.FirstOrDefault(item => CreateItem(template, item, (BindableObject)e) is { } v && Contains(v, text))) != null);
+            (chosen = items.FirstOrDefault(item => (cell = CreateItem(template, item, (BindableObject)e)) is { } v && Contains(v, text))) != null);
         if (list == null || chosen == null) return false;
+        // A tappable element in the item's cell (the cell shown as part of the list) takes the tap.
+        cell!.Parent = (Element)list;
+        if (swipe)
+        {
+            if (Find(cell, e => e is SwipeView) is not SwipeView swiped || swiped.RightItems.Concat(swiped.LeftItems).OfType<Microsoft.Maui.ISwipeItem>().FirstOrDefault() is not { } action) return false;
+            action.OnInvoked();
+            return true;
+        }
+        if (Find(cell, e => e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && Contains(v, text)) is View inCell)
+        {
+            SendTapped(inCell);
+            return true;
+        }
         switch (list)
         {
             case ListView listView:
@@ -374,6 +403,7 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
 
     private static bool Contains(object element, string text)
         => (element is Label l && Matches(Text(l), text)) ||
+           (element is Image { Source: FileImageSource icon } && Matches(icon.File, text)) ||
            (element is IVisualTreeElement tree && tree.GetVisualChildren().Any(c => Contains(c, text)));
 
     /// <summary>
