@@ -11,14 +11,33 @@ namespace SkiaSharp.Views.Maui.Controls
 
         public event EventHandler<SKPaintSurfaceEventArgs>? PaintSurface;
 
+        private SKSurface? _surface;
+
+        /// <summary>
+        /// Whether the view has been painted; the phone paints it when it first comes on screen.
+        /// </summary>
+        public bool IsPainted => _surface != null;
+
         /// <summary>
         /// Paints at once on a new surface of the view's size (its requested size before it is
-        /// laid out). Nothing is painted while the view has no size. The surface is not disposed
-        /// here: an async handler may still draw on it after PaintSurface returns.
+        /// laid out; a view that fills the width takes the screen's). Nothing is painted while the
+        /// view is hidden or has no height. The surface is not disposed here: an async handler may still draw on
+        /// it after PaintSurface returns.
         /// </summary>
         public void InvalidateSurface()
         {
-            var width = (int)(Width > 0 ? Width : WidthRequest);
+            // A view that is not shown (it or a parent hidden) is painted when the phone shows it.
+            for (Element? element = this; element != null; element = element.Parent)
+            {
+                if (element is VisualElement { IsVisible: false })
+                {
+                    _surface = null;
+                    return;
+                }
+            }
+
+            var display = DeviceDisplay.Current.MainDisplayInfo;
+            var width = (int)(Width > 0 ? Width : WidthRequest > 0 ? WidthRequest : display.Width / display.Density);
             var height = (int)(Height > 0 ? Height : HeightRequest);
             if (width <= 0 || height <= 0)
             {
@@ -26,8 +45,18 @@ namespace SkiaSharp.Views.Maui.Controls
             }
 
             var info = new SKImageInfo(width, height);
-            var surface = SKSurface.Create(info);
-            PaintSurface?.Invoke(this, new SKPaintSurfaceEventArgs(surface, info));
+            _surface = SKSurface.Create(info);
+            PaintSurface?.Invoke(this, new SKPaintSurfaceEventArgs(_surface, info));
+        }
+
+        /// <summary>
+        /// Saves what the view shows as a PNG file (the phone's screenshot).
+        /// </summary>
+        public void SaveAsPng(string path)
+        {
+            using var image = _surface!.Snapshot();
+            using var data = image.Encode(SKEncodedImageFormat.Png, 100);
+            File.WriteAllBytes(path, data.ToArray());
         }
     }
 }

@@ -105,11 +105,11 @@ public class MeineAuftraegeViewModel : ViewModelBase
         {
             if (u.IsCompleted)
             {
+                IsOldOrderAvailable = true;
                 AuftraegeCompleted.Add(u);
             }
             else
             {
-                IsOldOrderAvailable = true;
                 Auftraege.Add(u);
             }
         }

@@ -12,7 +12,7 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
     private string _shown = string.Empty;
 
     /// <summary>
-    /// Commands: tap, type, check, scan, answer, menu, back, wait &lt;text&gt;, quit (see README). The
+    /// Commands: tap, type, check, scan, answer, menu, back, shot, wait &lt;text&gt;, quit (see README). The
     /// end of the input ends the program. Meanwhile the screen keeps showing what changes by itself
     /// (answers from the network, dialogs).
     /// </summary>
@@ -141,6 +141,11 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
     private static void Walk(object element, StringBuilder text, int depth)
     {
         if (element is VisualElement { IsVisible: false }) return;
+        // A drawing is painted when it first comes on screen, as the platform lays it out.
+        if (element.GetType().GetProperty("IsPainted")?.GetValue(element) is false)
+        {
+            element.GetType().GetMethod("InvalidateSurface")!.Invoke(element, null);
+        }
         var line = Describe(element);
         if (line != null) text.Append(new string(' ', depth * 2)).Append(line).Append('\n');
 
@@ -194,6 +199,7 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         // An icon that does something when tapped shows as its image's name.
         Image { Source: FileImageSource icon, Parent: View holder } image when image.GestureRecognizers.Concat(holder.GestureRecognizers).OfType<TapGestureRecognizer>().Any() => $"[{icon.File}]",
         WebView { Source: UrlWebViewSource { Url: { } url } } => $"(Web: {url})",
+        View drawing when drawing.GetType().GetMethod("SaveAsPng") != null => "(Zeichnung)",
         // An HTML page shows its text.
         WebView { Source: HtmlWebViewSource { Html: { Length: > 0 } html } } => "(Web: " + System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(
             System.Text.RegularExpressions.Regex.Replace(html, "(?is)<(head|style|script)\\b.*?</\\1>", ""), "<[^>]+>|\\s+", " ")).Trim() + ")",
@@ -269,6 +275,20 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 var box = row.Children.OfType<CheckBox>().First();
                 box.IsChecked = !box.IsChecked;
                 return null;
+            case "shot":
+                // Saves each drawing on the screen as <folder>/drawing<n>.png.
+                Directory.CreateDirectory(argument);
+                var saved = new List<string>();
+                Find(page, e =>
+                {
+                    if (e.GetType().GetProperty("IsPainted")?.GetValue(e) is true)
+                    {
+                        saved.Add(Path.Combine(argument, $"drawing{saved.Count + 1}.png"));
+                        e.GetType().GetMethod("SaveAsPng")!.Invoke(e, [saved[^1]]);
+                    }
+                    return false;
+                });
+                return saved.Count == 0 ? "Keine Zeichnung auf der Seite." : "Gespeichert: " + string.Join(", ", saved);
             case "back":
                 _ = page.Navigation.NavigationStack.Count > 1 ? page.Navigation.PopAsync() : Shell.Current?.GoToAsync("..") ?? Task.CompletedTask;
                 return null;
