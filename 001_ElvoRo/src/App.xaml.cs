@@ -160,7 +160,10 @@ public partial class App : Application, IApplication
             .AddTransient<MeineFilialeViewModel>()
             .AddTransient<AudiogramsViewModel>()
             .AddTransient<HomeViewModel>()
-            .AddTransient<HoertrainingViewModel>();
+            .AddTransient<HoertrainingViewModel>()
+            .AddTransient<RatgeberViewModel>()
+            .AddTransient<BonusKarteViewModel>()
+            .AddTransient<FilialsucheViewModel>();
 
         RegisterServicesCore(serviceCollection);
         RegisterServicesByVersion(serviceCollection);

@@ -72,6 +72,9 @@ public partial class AppShell : Shell
         RegisterRoute<SettingAndInfoPage>();
         RegisterRoute<ThirdPartyLicensesPage>();
         RegisterRoute<MeineDokumentePage>();
+        RegisterRoute<RatgeberPage>();
+        RegisterRoute<BonusKartePage>();
+        RegisterRoute<FilialsuchePage>();
     }
 
     /// <summary>

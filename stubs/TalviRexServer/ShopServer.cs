@@ -1,4 +1,5 @@
-// Replacement for the shop's backend: the web host (loopback only) and the seed file.
+// Replacement for the shop's backend: the web host (loopback only) and the seed file; beside it a
+// stand-in for the app store's page of the app (the app's update check, ELVORO_STORE_URL).
 using Newtonsoft.Json.Linq;
 
 namespace TalviRexServer;
@@ -20,6 +21,10 @@ public static class ShopServer
             Seed(api, store, JObject.Parse(File.ReadAllText(seedFile)));
         }
         app.Map("/api/{version:regex(^v[12]$)}/{**path}", api.HandleAsync);
+        // The store page carries the version as the Play store's page does: [["x.y.z"]].
+        app.MapGet("/store/apps/details", () => store.StoreVersion is { } version
+            ? Results.Content($"<html><body><script>AF_initDataCallback({{data:[[[\"{version}\"]]]}});</script></body></html>", "text/html")
+            : Results.NotFound());
         app.Lifetime.ApplicationStarted.Register(() =>
         {
             var urls = string.Join(", ", app.Urls);

@@ -62,6 +62,11 @@ public sealed class ShopStore
 
     public Guid MigrationId { get; set; }
 
+    /// <summary>
+    /// The app's version in the store stand-in (--store-version); none: the store page is not found.
+    /// </summary>
+    public string? StoreVersion { get; set; }
+
     public Dictionary<Guid, Record> Kind(string kind)
     {
         if (!_kinds.TryGetValue(kind, out var records))

@@ -45,6 +45,8 @@ public static class AppProcess
         if (backendUrl != null)
         {
             start.Environment["ELVORO_BACKEND_URL"] = backendUrl;
+            // The store's page of the app comes from the same server's store stand-in.
+            start.Environment["ELVORO_STORE_URL"] = backendUrl;
         }
         using var process = Process.Start(start)!;
         var screen = new System.Text.StringBuilder();

@@ -67,6 +67,9 @@ public class SettingAndInfoViewModel : ViewModelBase
 
         InitializeLogLevel();
 
+        // The store lookup runs in the background; a newer version replaces the page.
+        _ = _updateService.CheckAppUpdateAsync();
+
         return Task.CompletedTask;
     }
 

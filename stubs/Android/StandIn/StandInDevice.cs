@@ -30,6 +30,8 @@ public static class StandInDevice
     public static void Run(Assembly app, TextReader input, TextWriter output)
     {
         var screen = new ScreenOutput(output);
+        // What the phone's parts print (such as an app it starts) is on the screen too.
+        Console.SetOut(screen);
         Boot(app, screen);
         new TextScreen(Ui, screen).Run(input);
     }

@@ -12,7 +12,7 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
     private string _shown = string.Empty;
 
     /// <summary>
-    /// Commands: tap, type, check, scan, answer, menu, back, shot, wait &lt;text&gt;, quit (see README). The
+    /// Commands: tap, type, check, scan, answer, menu, go, back, shot, wait &lt;text&gt;, quit (see README). The
     /// end of the input ends the program. Meanwhile the screen keeps showing what changes by itself
     /// (answers from the network, dialogs).
     /// </summary>
@@ -195,6 +195,7 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
         Entry entry => $"<{entry.Placeholder}: {entry.Text}>",
         Editor editor => $"<{editor.Placeholder}: {editor.Text}>",
         CheckBox box => box.IsChecked ? "[x]" : "[ ]",
+        RadioButton radio => (radio.IsChecked ? "(•) " : "( ) ") + radio.Content,
         Switch toggle => toggle.IsToggled ? "(an)" : "(aus)",
         // An icon that does something when tapped shows as its image's name.
         Image { Source: FileImageSource icon, Parent: View holder } image when image.GestureRecognizers.Concat(holder.GestureRecognizers).OfType<TapGestureRecognizer>().Any() => $"[{icon.File}]",
@@ -223,7 +224,7 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 // starts after the field's placeholder.
                 var parts = argument.Split('=', 2);
                 var field = parts.Length == 2
-                    ? Find(page, e => e is InputView input && Matches(Placeholder(input), parts[0].Trim())) as InputView
+                    ? Find(page, e => e is InputView input && Matches(Placeholder(input) ?? string.Empty, parts[0].Trim())) as InputView
                     : Find(page, e => e is InputView input && Placeholder(input) is { Length: > 0 } p
                         && argument.StartsWith(p + " ", StringComparison.OrdinalIgnoreCase)) as InputView;
                 if (field == null) return $"Kein Eingabefeld: {parts[0].Trim()}";
@@ -289,6 +290,11 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                     return false;
                 });
                 return saved.Count == 0 ? "Keine Zeichnung auf der Seite." : "Gespeichert: " + string.Join(", ", saved);
+            case "go":
+                // A link into the app: the shell goes to the route.
+                if (Shell.Current == null) return "Keine Navigation auf dieser Seite.";
+                _ = Shell.Current.GoToAsync(argument);
+                return null;
             case "back":
                 _ = page.Navigation.NavigationStack.Count > 1 ? page.Navigation.PopAsync() : Shell.Current?.GoToAsync("..") ?? Task.CompletedTask;
                 return null;
@@ -336,6 +342,11 @@ public sealed class TextScreen(UiThread ui, TextWriter output)
                 return true;
             }
             shell.FlyoutIsPresented = false;
+        }
+        if (Find(page, e => e is RadioButton r && Matches(r.Content?.ToString(), text)) is RadioButton radio)
+        {
+            radio.IsChecked = true;
+            return true;
         }
         if (Find(page, e => e is Button b && Matches(b.Text, text)) is Button button)
         {

@@ -174,7 +174,7 @@ namespace ElvoRo.Services.Core
         {
             if (isAndroid)
             {
-                return $"https://play.google.com/store/apps/details?id={bundleID}";
+                return $"{Environment.GetEnvironmentVariable("ELVORO_STORE_URL") ?? "https://play.google.com/"}store/apps/details?id={bundleID}";
             }
 
             // The lookup is limited to the German store through country=de, and the app reads the
