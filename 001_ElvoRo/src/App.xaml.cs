@@ -246,7 +246,7 @@ public partial class App : Application, IApplication
             .AddSingleton<IModelSynchronisationService, ModelSynchronisationService>()
             .AddSingleton<IModelRegistrationService, ModelRegistrationService>();
 
-        SyncServer.Contracts.Rest.RestClientBase.BaseUrl = Environment.GetEnvironmentVariable("ELVORO_BACKEND_URL") ?? "https://sync.example/";
+        SyncServer.Contracts.Rest.RestClientBase.BaseUrl = Environment.GetEnvironmentVariable("ELVORO_SYNC_URL") ?? "https://sync.example/";
         SyncServer.Contracts.Rest.RestClientBase.RequestTimeoutInSeconds = 60;
     }
 
@@ -261,6 +261,8 @@ public partial class App : Application, IApplication
             .AddSingleton<IDocumentMetadataService, DocumentMetadataServiceV2>()
             .AddSingleton<IServiceplanService, ServiceplanServiceV2>();
         TalviRex.Contracts.Next.REST.RestClientBase.RequestTimeoutInSeconds = 60;
+        // Before any backend kind is chosen (a V1 phone never chooses one while it registers).
+        TalviRex.Contracts.Next.REST.RestClientBase.BaseUrl = Environment.GetEnvironmentVariable("ELVORO_BACKEND_URL") ?? TalviRex.Contracts.Next.REST.RestClientBase.BaseUrl;
     }
 
     private static async Task TryAskPermissionForNotificationAsync()

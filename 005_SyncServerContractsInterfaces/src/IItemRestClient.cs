@@ -5,4 +5,8 @@ namespace SyncServer.Contracts.Interfaces;
 /// </summary>
 public interface IItemRestClient
 {
+    /// <summary>
+    /// The item of that type (its type name) and id as JSON.
+    /// </summary>
+    Task<string> GetItemAsync(string itemType, Guid itemId);
 }

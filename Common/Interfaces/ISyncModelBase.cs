@@ -6,4 +6,13 @@ namespace Common.Interfaces;
 /// </summary>
 public interface ISyncModelBase : IEntityBase
 {
+    /// <summary>
+    /// Set when the app changed the model and the change still has to reach the sync server.
+    /// </summary>
+    bool ShouldSync { get; set; }
+
+    /// <summary>
+    /// The sync server's index of the model's last update the app holds.
+    /// </summary>
+    string SynchronizedAt { get; set; }
 }

@@ -7,5 +7,6 @@ var seedIndex = Array.IndexOf(args, "--seed");
 var seedFile = seedIndex >= 0 && seedIndex + 1 < args.Length ? args[seedIndex + 1] : null;
 var storeIndex = Array.IndexOf(args, "--store-version");
 var store = new ShopStore { StoreVersion = storeIndex >= 0 && storeIndex + 1 < args.Length ? args[storeIndex + 1] : null };
-var app = ShopServer.Create([.. args.Where((_, i) => i != seedIndex && i != seedIndex + 1 && i != storeIndex && i != storeIndex + 1)], store, seedFile);
+int[] options = [.. new[] { seedIndex, storeIndex }.Where(x => x >= 0).SelectMany(x => new[] { x, x + 1 })];
+var app = ShopServer.Create([.. args.Where((_, i) => !options.Contains(i))], store, seedFile);
 app.Run();

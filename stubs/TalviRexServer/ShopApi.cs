@@ -133,6 +133,9 @@ public sealed class ShopApi(ShopStore store)
                 throw new ApiException(HttpStatusCode.Unauthorized, "Anmeldung abgelehnt: keine gültige Lizenz.");
             case ("POST", "Devices", null):
                 return PostDevice((JObject)body!);
+            // A V1 phone asks before it syncs with the V1 server; it has no session here.
+            case ("POST", "Migrations", "GetState"):
+                return _store.MigrationState;
         }
 
         var (customerId, deviceId) = Authenticate(context.Request);
@@ -160,8 +163,6 @@ public sealed class ShopApi(ShopStore store)
                 return File(Guid.Parse(path[2]));
             case ("GET", "Newsletters", _) when path.ElementAtOrDefault(2) == "Attachmentfile":
                 return File(Guid.Parse(path[3]));
-            case ("POST", "Migrations", "GetState"):
-                return _store.MigrationState;
         }
 
         if (customerId != null)

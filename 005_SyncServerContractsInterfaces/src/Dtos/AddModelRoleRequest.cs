@@ -5,4 +5,7 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class AddModelRoleRequest
 {
+    public Guid ModelId { get; set; }
+
+    public Guid UserId { get; set; }
 }

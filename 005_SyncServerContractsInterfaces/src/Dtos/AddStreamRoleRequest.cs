@@ -5,4 +5,7 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class AddStreamRoleRequest
 {
+    public Guid StreamId { get; set; }
+
+    public Guid UserId { get; set; }
 }

@@ -5,4 +5,9 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class CreateModelRequest
 {
+    public Guid ModelId { get; set; }
+
+    public Guid StreamId { get; set; }
+
+    public string ModelType { get; set; }
 }

@@ -5,4 +5,5 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class CreateStreamRequest
 {
+    public Guid StreamId { get; set; }
 }

@@ -5,4 +5,11 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class Device
 {
+    public Guid Id { get; set; }
+
+    public Guid UserId { get; set; }
+
+    public string Name { get; set; }
+
+    public string Info { get; set; }
 }

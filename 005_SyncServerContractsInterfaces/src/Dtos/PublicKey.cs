@@ -5,4 +5,9 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class PublicKey
 {
+    public Guid Id { get; set; }
+
+    public Guid UserId { get; set; }
+
+    public string Key { get; set; }
 }

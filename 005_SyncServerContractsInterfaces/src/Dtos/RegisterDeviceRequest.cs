@@ -5,4 +5,11 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class RegisterDeviceRequest
 {
+    public string RegistrationToken { get; set; }
+
+    public Guid DeviceId { get; set; }
+
+    public string Name { get; set; }
+
+    public string Info { get; set; }
 }

@@ -5,4 +5,7 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class RegisterUserRequest
 {
+    public Guid UserId { get; set; }
+
+    public string PublicKey { get; set; }
 }

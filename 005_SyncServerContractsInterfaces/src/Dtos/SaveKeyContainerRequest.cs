@@ -5,4 +5,7 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class SaveKeyContainerRequest
 {
+    public string RegistrationToken { get; set; }
+
+    public string KeyContainer { get; set; }
 }

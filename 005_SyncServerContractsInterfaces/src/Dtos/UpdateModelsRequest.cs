@@ -5,4 +5,5 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class UpdateModelsRequest
 {
+    public List<UpdateEvent> Events { get; set; } = [];
 }

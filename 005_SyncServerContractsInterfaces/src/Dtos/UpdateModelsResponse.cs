@@ -5,4 +5,8 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class UpdateModelsResponse
 {
+    /// <summary>
+    /// The server index each pushed event got, by event id.
+    /// </summary>
+    public Dictionary<Guid, long> ServerIndexes { get; set; } = [];
 }

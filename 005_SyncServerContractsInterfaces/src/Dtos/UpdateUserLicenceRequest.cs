@@ -5,4 +5,7 @@ namespace SyncServer.Contracts.Dtos;
 /// </summary>
 public class UpdateUserLicenceRequest
 {
+    public Guid UserId { get; set; }
+
+    public string Licence { get; set; }
 }
