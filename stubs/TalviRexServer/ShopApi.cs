@@ -135,7 +135,7 @@ public sealed class ShopApi(ShopStore store)
                 return PostDevice((JObject)body!);
             // A V1 phone asks before it syncs with the V1 server; it has no session here.
             case ("POST", "Migrations", "GetState"):
-                return _store.MigrationState;
+                return (Guid?)body?["BranchId"] is { } branchId ? _store.BranchMigrationStates.GetValueOrDefault(branchId) : _store.MigrationState;
         }
 
         var (customerId, deviceId) = Authenticate(context.Request);
@@ -202,7 +202,7 @@ public sealed class ShopApi(ShopStore store)
 
     private CustomerAccount Account(string? registrationToken)
     {
-        var account = _store.Accounts.Values.FirstOrDefault(x => x.RegistrationToken == registrationToken)
+        var account = _store.Accounts.Values.FirstOrDefault(x => x.RegistrationToken == registrationToken || (registrationToken != null && x.V1RegistrationToken == registrationToken))
             ?? throw new ApiException(HttpStatusCode.Unauthorized, "Unbekanntes Registrierungstoken.");
         var customer = Found("Customers", account.CustomerId, null);
         if (account.Deactivated)
@@ -518,7 +518,8 @@ public sealed class ShopApi(ShopStore store)
             case ("POST", null):
                 _store.MigrationState = (int)MigrationStateV1ApiDTO.Started;
                 return _store.MigrationId = Guid.NewGuid();
-            case ("POST", "StartMigration") when Guid.Parse(path[2]) == _store.MigrationId && (body?["Data"] is { Type: not JTokenType.Null }):
+            case ("POST", "StartMigration") when Guid.Parse(path[2]) == _store.MigrationId && (body?["Data"] is { Type: JTokenType.String } data):
+                Migrate(JObject.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)data!))));
                 _store.MigrationState = (int)MigrationStateV1ApiDTO.Finished;
                 return null;
             case ("POST", "StartMigration"):
@@ -526,6 +527,20 @@ public sealed class ShopApi(ShopStore store)
                 throw new ApiException(HttpStatusCode.BadRequest, "Migration unbekannt oder ohne Daten.");
         }
         throw new ApiException(HttpStatusCode.MethodNotAllowed, $"{method} Migrations wird nicht unterstützt.");
+    }
+
+    /// <summary>
+    /// A branch's migration from V1 ("Data" of the branch's StartMigration, also in the seed):
+    /// { "BranchId", "Customers": [{ "CustomerId", "RegistrationToken" (at the V1 sync server) }] }.
+    /// The customers' V1 tokens register and log in from now on, and the branch is Finished.
+    /// </summary>
+    public void Migrate(JObject migration)
+    {
+        foreach (var customer in migration["Customers"]?.Children<JObject>() ?? [])
+        {
+            _store.Accounts[(Guid)customer["CustomerId"]!].V1RegistrationToken = (string)customer["RegistrationToken"]!;
+        }
+        _store.BranchMigrationStates[(Guid)migration["BranchId"]!] = (int)MigrationStateV1ApiDTO.Finished;
     }
 
     private object? Newsletter(string method, Guid newsletterId, string[] path, JToken? body)

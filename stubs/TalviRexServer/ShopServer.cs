@@ -9,14 +9,14 @@ public static class ShopServer
     /// <summary>
     /// Builds the server for the store; every path under api/v1 and api/v2 goes to ShopApi.
     /// </summary>
-    public static WebApplication Create(string[] args, ShopStore store, string? seedFile = null)
+    public static WebApplication Create(string[] args, ShopStore store, params string[] seedFiles)
     {
         var builder = WebApplication.CreateBuilder(args);
         builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
         builder.WebHost.ConfigureKestrel(options => options.Limits.MaxRequestBodySize = 50 * 1024 * 1024);
         var app = builder.Build();
         var api = new ShopApi(store);
-        if (seedFile != null)
+        foreach (var seedFile in seedFiles)
         {
             Seed(api, store, JObject.Parse(File.ReadAllText(seedFile)));
         }
@@ -39,16 +39,17 @@ public static class ShopServer
 
     /// <summary>
     /// The seed file holds "EnterpriseCustomizing", "AvailableFeatures", "MigrationState", one
-    /// list per kind (customers with "RegistrationToken", "Pin" and "Deactivated") and "Files"
-    /// (id to base64).
+    /// list per kind (customers with "RegistrationToken", "Pin" and "Deactivated"), "Files"
+    /// (id to base64) and "Migrations" (branches migrated from V1, see ShopApi.Migrate). A further
+    /// seed adds to the one before; what it does not hold stays.
     /// </summary>
     public static void Seed(ShopApi api, ShopStore store, JObject seed)
     {
         lock (store.Lock)
         {
-            store.EnterpriseCustomizing = (JObject?)seed["EnterpriseCustomizing"] ?? new JObject();
-            store.AvailableFeatures = seed["AvailableFeatures"]?.ToObject<List<TalviRex.Contracts.Next.Dtos.SubDtos.AvailableFeatureV2ApiDTO>>()?.Select(x => (int)x).ToList() ?? [];
-            store.MigrationState = seed.Value<int?>("MigrationState") ?? 0;
+            store.EnterpriseCustomizing = (JObject?)seed["EnterpriseCustomizing"] ?? store.EnterpriseCustomizing;
+            store.AvailableFeatures = seed["AvailableFeatures"]?.ToObject<List<TalviRex.Contracts.Next.Dtos.SubDtos.AvailableFeatureV2ApiDTO>>()?.Select(x => (int)x).ToList() ?? store.AvailableFeatures;
+            store.MigrationState = seed.Value<int?>("MigrationState") ?? store.MigrationState;
             foreach (var (id, base64) in (JObject?)seed["Files"] ?? [])
             {
                 store.Files[Guid.Parse(id)] = Convert.FromBase64String((string)base64!);
@@ -73,6 +74,10 @@ public static class ShopServer
                     }
                     api.Create(kind, item, account);
                 }
+            }
+            foreach (var migration in seed["Migrations"]?.Children<JObject>() ?? [])
+            {
+                api.Migrate(migration);
             }
             foreach (var account in store.Accounts.Values)
             {

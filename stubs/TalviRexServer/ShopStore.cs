@@ -37,6 +37,12 @@ public sealed class CustomerAccount
     public required string Pin { get; set; }
 
     public bool Deactivated { get; set; }
+
+    /// <summary>
+    /// The customer's token at the V1 sync server, accepted too once a migration brought the
+    /// customer over.
+    /// </summary>
+    public string? V1RegistrationToken { get; set; }
 }
 
 public sealed class ShopStore
@@ -61,6 +67,11 @@ public sealed class ShopStore
     public int MigrationState { get; set; }
 
     public Guid MigrationId { get; set; }
+
+    /// <summary>
+    /// Branch id to the state of its migration from V1 (what a V1 phone of the branch is told).
+    /// </summary>
+    public Dictionary<Guid, int> BranchMigrationStates { get; } = [];
 
     /// <summary>
     /// The app's version in the store stand-in (--store-version); none: the store page is not found.

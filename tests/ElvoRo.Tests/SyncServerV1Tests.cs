@@ -19,7 +19,7 @@ namespace ElvoRo.Tests;
 /// </summary>
 public sealed class SyncServerV1Tests : IAsyncLifetime
 {
-    private const string QrCode = "ipnqrcodebXVzdGVya3VuZGUtdG9rZW4tMDAwMQ==";
+    private const string QrCode = "ipnqrcodebXVzdGVya3VuZGUtdjEtMDAwMQ==";
     private static readonly Guid _customerId = Guid.Parse("c0570000-0000-4000-8000-000000000001");
 
     private readonly SyncStore _store = new();
@@ -74,8 +74,8 @@ public sealed class SyncServerV1Tests : IAsyncLifetime
         var changes = new ChangeEncryption(new RsaEncryptionService(), new AesEncryptionService());
         var modelId = Guid.NewGuid();
 
-        await rights.RegisterDeviceAsync(new RegisterDeviceRequest { RegistrationToken = "musterkunde-token-0001", DeviceId = Guid.NewGuid() });
-        await rights.LoginAsync(_customerId, "musterkunde-token-0001");
+        await rights.RegisterDeviceAsync(new RegisterDeviceRequest { RegistrationToken = "musterkunde-v1-0001", DeviceId = Guid.NewGuid() });
+        await rights.LoginAsync(_customerId, "musterkunde-v1-0001");
         var readers = await rights.GetPublicKeysForStreamAsync(_customerId, _customerId);
         var pushed = new UpdateEvent
         {
@@ -84,7 +84,7 @@ public sealed class SyncServerV1Tests : IAsyncLifetime
         };
         var index = (await models.UpdateModelsAsync(new UpdateModelsRequest { Events = [pushed] })).ServerIndexes[pushed.Id];
 
-        await rights.LoginAsync(_customerId, "musterkunde-token-0001");
+        await rights.LoginAsync(_customerId, "musterkunde-v1-0001");
         var received = Assert.Single((await models.GetUpdatesAsync(new GetModelsRequest { LastServerIndexes = { [modelId] = index - 1 } })).Events, x => x.ModelId == modelId);
         Assert.Equal("{\"Subject\":\"Hallo\"}", changes.Decrypt(received.Change, _customerId, keys.PrivateKey));
 
@@ -136,7 +136,7 @@ public sealed class SyncServerV1Tests : IAsyncLifetime
     {
         lock (_store.Lock)
         {
-            return System.Text.Json.JsonSerializer.Deserialize<RsaKeys>(new SimpleEncryptionService().Decrypt(_store.KeyContainers["musterkunde-token-0001"], "1234"))!;
+            return System.Text.Json.JsonSerializer.Deserialize<RsaKeys>(new SimpleEncryptionService().Decrypt(_store.KeyContainers["musterkunde-v1-0001"], "1234"))!;
         }
     }
 
