@@ -51,18 +51,12 @@ public sealed class MigrationTests(RegisteredV1Phone registered) : IClassFixture
     private static readonly Guid _customerId = Guid.Parse("c0570000-0000-4000-8000-000000000001");
     private static readonly Guid _branchId = Guid.Parse("b1a7c0de-0000-4000-8000-000000000001");
 
-    private readonly string _phone = Directory.CreateTempSubdirectory("elvoro-phone").FullName;
+    private readonly string _phone = RegisteredPhone.Copy(registered.Phone);
     private readonly ShopStore _shopStore = new();
     private WebApplication _shop;
 
     public async Task InitializeAsync()
     {
-        foreach (var file in Directory.GetFiles(registered.Phone, "*", SearchOption.AllDirectories))
-        {
-            var target = Path.Combine(_phone, Path.GetRelativePath(registered.Phone, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target)!);
-            File.Copy(file, target);
-        }
         _shop = ShopServer.Create(["--urls", "http://127.0.0.1:0"], _shopStore, Path.Combine(RegisteredV1Phone.Repository, "stubs", "TalviRexServer", "SampleShop.json"));
         await _shop.StartAsync();
     }

@@ -73,12 +73,17 @@ public sealed class RegisteredPhone : IAsyncLifetime
         Directory.Delete(_phone, true);
     }
 
-    public string CopyOfPhone()
+    public string CopyOfPhone() => Copy(_phone);
+
+    /// <summary>
+    /// A new phone folder holding what the phone holds.
+    /// </summary>
+    public static string Copy(string phone)
     {
         var copy = Directory.CreateTempSubdirectory("elvoro-phone").FullName;
-        foreach (var file in Directory.GetFiles(_phone, "*", SearchOption.AllDirectories))
+        foreach (var file in Directory.GetFiles(phone, "*", SearchOption.AllDirectories))
         {
-            var target = Path.Combine(copy, Path.GetRelativePath(_phone, file));
+            var target = Path.Combine(copy, Path.GetRelativePath(phone, file));
             Directory.CreateDirectory(Path.GetDirectoryName(target)!);
             File.Copy(file, target);
         }

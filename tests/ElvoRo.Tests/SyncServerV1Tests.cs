@@ -29,8 +29,7 @@ public sealed class SyncServerV1Tests : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        var repository = new DirectoryInfo(AppContext.BaseDirectory).Parent!.Parent!.Parent!.Parent!.Parent!.FullName;
-        _syncServer = SyncServerHost.Create(["--urls", "http://127.0.0.1:0"], _store, Path.Combine(repository, "stubs", "SyncServer", "SampleShopV1.json"));
+        _syncServer = SyncServerHost.Create(["--urls", "http://127.0.0.1:0"], _store, Path.Combine(RegisteredV1Phone.Repository, "stubs", "SyncServer", "SampleShopV1.json"));
         _shopServer = ShopServer.Create(["--urls", "http://127.0.0.1:0"], new ShopStore());
         await _syncServer.StartAsync();
         await _shopServer.StartAsync();
