@@ -76,7 +76,16 @@ public static class AppProcess
         process.StandardInput.Close();
 
         using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(180));
-        await process.WaitForExitAsync(timeout.Token);
+        try
+        {
+            await process.WaitForExitAsync(timeout.Token);
+        }
+        catch (OperationCanceledException)
+        {
+            // The phone hangs: what it showed last says where.
+            process.Kill(true);
+            lock (screen) throw new TimeoutException(screen.ToString()[Math.Max(0, screen.Length - 4000)..]);
+        }
         await reading;
         lock (screen) return screen.ToString();
     }

@@ -55,5 +55,5 @@ public class PinAndSettingsTests(RegisteredPhone registered) : IClassFixture<Reg
     private Task<string> Run(params string[] commands) => AppProcess.RunAsync(_phone, registered.BackendUrl, commands);
 
     private static string[] OpenSettings()
-        => [.. PinCommands(Pin), "wait [HomePage]", "menu", $"tap {Labels.Settings}", "wait [SettingAndInfoPage]", $"tap {Labels.Settings}", $"wait {Labels.ChangePIN}"];
+        => [.. PinCommands(Pin), "wait [HomePage]", "menu", $"tap {Labels.Settings}", "wait App-Version", $"tap {Labels.Settings}", $"wait {Labels.ChangePIN}"];
 }

@@ -54,7 +54,7 @@ public class SyncTests(RegisteredPhone registered) : IClassFixture<RegisteredPho
         try
         {
             var screen = await Run([.. PinCommands(RegisteredPhone.Pin), $"wait {Labels.DeletedAccountTitle}", "answer OK",
-                "menu", $"tap {Labels.Settings}", "wait [SettingAndInfoPage]", $"tap {Labels.Settings}", $"wait {Labels.SavePIN}"]);
+                "menu", $"tap {Labels.Settings}", "wait App-Version", $"tap {Labels.Settings}", $"wait {Labels.SavePIN}"]);
             Assert.Contains(Labels.DeletedAccountTitle, screen);
             Assert.DoesNotContain("[Bearbeiten]", screen[screen.LastIndexOf("===", StringComparison.Ordinal)..]);
         }

@@ -25,11 +25,12 @@ internal sealed class PhoneFileSystem(string dataFolder) : IFileSystem
 }
 
 /// <summary>
-/// A JSON file of string values, written after every change.
+/// A JSON file of string values, written after every change (whole, so a phone switched off
+/// meanwhile keeps the last one). One lock for all, as each call to Preferences makes its own.
 /// </summary>
 internal sealed class JsonFileStore(string path)
 {
-    private readonly object _lock = new();
+    private static readonly object _lock = new();
 
     private Dictionary<string, string> Load()
         => File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) ?? [] : [];
@@ -46,7 +47,8 @@ internal sealed class JsonFileStore(string path)
             var values = Load();
             change(values);
             Directory.CreateDirectory(Path.GetDirectoryName(path)!);
-            File.WriteAllText(path, JsonSerializer.Serialize(values));
+            File.WriteAllText(path + ".new", JsonSerializer.Serialize(values));
+            File.Move(path + ".new", path, true);
         }
     }
 }
