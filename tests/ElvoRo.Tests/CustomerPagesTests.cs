@@ -53,11 +53,12 @@ public class CustomerPagesTests(RegisteredPhone registered) : IClassFixture<Regi
     }
 
     [Fact]
-    public async Task ReportingProfileChanges_NeedsTheRequiredFields_ThenReachesTheShop()
+    public async Task Profile_ShowsSinceWhenTheCustomerIsOne_AndReportingChangesNeedsTheRequiredFields_ThenReachesTheShop()
     {
         var screen = await Run("menu", $"tap {Labels.MyProfile}", "wait Lindenweg 5", $"tap {Labels.MyDetailsHaveChanged}", "wait [EditMeinProfilPage]",
             "type Ort = ", "tap Änderungen mitteilen", "type Ort = Potsdam", "tap Änderungen mitteilen", "wait [MeinProfilPage]", "refresh", "wait Lindenweg");
 
+        Assert.Contains($"{Labels.CustomerSince}\n01. März 2019", screen);
         Assert.Contains("Bitte geben Sie einen Ort ein.", screen);
         lock (registered.Store.Lock)
         {

@@ -92,16 +92,22 @@ public sealed class MigrationTests(RegisteredV1Phone registered) : IClassFixture
     }
 
     [Fact]
-    public async Task AMigrationTheBackendRefuses_ResetsThePhoneToV1WithItsData()
+    public async Task AMigrationTheBackendRefuses_ResetsThePhoneToV1WithItsData_AndALaterOneMigratesCleanly()
     {
         // The branch is migrated, but without this customer: the backend refuses the V1 token.
         await MigrateBranchAsync("ein-anderer-token");
 
-        var screen = await RefreshAfterAV1Change();
+        var v2Left = new[] { "?" };
+        // Then the shop accepts the token: the next sync migrates.
+        var screen = await RefreshAfterAV1Change(
+            (Action)(() => v2Left = Directory.GetFiles(Path.Combine(_phone, "Documents"), "ElvoRoV2.db*")),
+            (Action)(() => MigrateBranchAsync("musterkunde-v1-0001").GetAwaiter().GetResult()), "refresh", "menu", $"wait {Labels.MyGlasses}");
 
+        Assert.Empty(v2Left);
         Assert.Contains("Nachkontrolle V1", screen);
         Assert.Contains("Hörsystem-Kontrolle", screen);
-        Assert.False(File.Exists(Path.Combine(_phone, "Documents", "ElvoRoV2.db")));
+        Assert.DoesNotContain(Labels.ErrorDatabaseInitialization, screen);
+        Assert.Contains($"[{Labels.MyGlasses}]", screen);
         lock (_shopStore.Lock) Assert.Equal(4, _shopStore.BranchMigrationStates[_branchId]);
     }
 
@@ -109,7 +115,7 @@ public sealed class MigrationTests(RegisteredV1Phone registered) : IClassFixture
     /// The shop changes the V1 appointments while the phone shows them; a refresh (with whatever
     /// migration check it does first) ends with the V1 sync showing the change.
     /// </summary>
-    private Task<string> RefreshAfterAV1Change()
+    private Task<string> RefreshAfterAV1Change(params object[] then)
     {
         var appointments = new JsonObject
         {
@@ -118,9 +124,9 @@ public sealed class MigrationTests(RegisteredV1Phone registered) : IClassFixture
                 new JsonObject { ["Id"] = "a0000000-0000-4000-8000-000000000001", ["CustomerId"] = _customerId.ToString(), ["BranchId"] = _branchId.ToString(), ["Title"] = "Hörsystem-Kontrolle", ["Start"] = DateTime.UtcNow.AddDays(10), ["End"] = DateTime.UtcNow.AddDays(10).AddHours(1) },
                 new JsonObject { ["Id"] = Guid.NewGuid().ToString(), ["CustomerId"] = _customerId.ToString(), ["BranchId"] = _branchId.ToString(), ["Title"] = "Nachkontrolle V1", ["Start"] = DateTime.UtcNow.AddDays(12), ["End"] = DateTime.UtcNow.AddDays(12).AddHours(1) }),
         };
-        return Run("menu", $"tap {Labels.MyAppointments}", "wait Hörsystem-Kontrolle",
+        return Run(["menu", $"tap {Labels.MyAppointments}", "wait Hörsystem-Kontrolle",
             (Action)(() => { lock (registered.Store.Lock) registered.Store.Push(_customerId, Guid.Parse("11570000-0000-4000-8000-000000000001"), "AppointmentListEntity", appointments.ToJsonString()); }),
-            "refresh", "wait Nachkontrolle V1");
+            "refresh", "wait Nachkontrolle V1", .. then]);
     }
 
     /// <summary>

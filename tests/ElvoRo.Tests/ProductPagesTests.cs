@@ -93,14 +93,15 @@ public class ProductPagesTests(RegisteredPhone registered) : IClassFixture<Regis
     }
 
     [Fact]
-    public async Task ServicePlan_ShowsUpcomingAndPastEntries()
+    public async Task ServicePlan_ShowsUpcomingAndPastEntries_WithTheWholeDaysUntilTheStart()
     {
-        Create("Services", new { Title = "Reinigung", PeriodDescription = "Im nächsten Monat", Start = DateTime.UtcNow.AddDays(20), End = DateTime.UtcNow.AddDays(50) });
+        Create("Services", new { Title = "Reinigung", PeriodDescription = "Im nächsten Monat", Start = DateTime.UtcNow.Date.AddDays(5), End = DateTime.UtcNow.AddDays(50) });
         Create("Services", new { Title = "Kontrolle", PeriodDescription = "Im Sommer", Start = DateTime.UtcNow.AddDays(-120), End = DateTime.UtcNow.AddDays(-90), DoneDate = DateTime.UtcNow.AddDays(-100) });
 
         var screen = await Run("menu", $"tap {Labels.MyServiceplan}", "wait Kontrolle");
 
         Assert.Matches($"{Labels.NextServiceplans}\nIm nächsten Monat(.*\n)*Reinigung\n{Labels.ServiceplansHistory}\nIm Sommer(.*\n)*Kontrolle", screen);
+        Assert.Contains(string.Format(Labels.TimeToServiceInDays, 5), screen);
     }
 
     [Fact]

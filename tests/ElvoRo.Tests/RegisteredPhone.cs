@@ -51,7 +51,7 @@ public sealed class RegisteredPhone : IAsyncLifetime
         shop.Create("Doctors", JObject.FromObject(new { Id = eyeDoctor, Name = "Dr. Auge" }));
         shop.Create("Customers", JObject.FromObject(new
         {
-            Id = customerId, BranchId = branchId, FirstName = "Maria", LastName = "Muster",
+            Id = customerId, BranchId = branchId, FirstName = "Maria", LastName = "Muster", FirstVisit = new DateTime(2019, 3, 1, 0, 0, 0, DateTimeKind.Utc),
             Address = new { StreetAndNo = "Lindenweg 5", City = "Berlin", Zip = "10117", Country = "Deutschland" },
             Communication = new { TelephoneMobile = "0170 123", Email = "maria@example.org" },
             Doctors = new[] { new { DoctorType = 0, DoctorId = earDoctor }, new { DoctorType = 1, DoctorId = eyeDoctor } },

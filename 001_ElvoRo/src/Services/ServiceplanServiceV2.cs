@@ -47,16 +47,13 @@ public class ServiceplanServiceV2(IMapperService mapperService, ILogger<Servicep
     }
 
     /// <summary>
-    /// Counts whole days from today's UTC date to start. Only minutes and hours are removed from
-    /// now, so seconds remain in the reference time.
+    /// Counts whole days from today's UTC date to start.
     /// </summary>
     public string GetModelTimeToStart(DateTime start)
     {
         try
         {
-            var startDate = DateTime.UtcNow;
-            startDate = startDate.AddMinutes(-startDate.Minute);
-            startDate = startDate.AddHours(-startDate.Hour);
+            var startDate = DateTime.UtcNow.Date;
 
             var diffDays = (int)(start - startDate).TotalDays;
             // Weeks and months round up. For example, 8 days gives 2 weeks, 28 days gives 4 weeks,

@@ -67,12 +67,9 @@ public class MeinProfilViewModel : ViewModelBase
     public DateTime? FirstVisit
     {
         get => _firstVisit;
-        set => SetProperty(ref _firstVisit, value);
+        set => SetProperty(ref _firstVisit, value, onChanged: () => OnPropertyChanged(nameof(IsCustomerSinceVisible)));
     }
 
-    /// <summary>
-    /// Computed from FirstVisit; the FirstVisit setter does not notify this name.
-    /// </summary>
     public bool IsCustomerSinceVisible => FirstVisit.HasValue;
     public bool IsChangeProfileDetailsVisible => !_customizationService.IsAppReadonly;
 

@@ -45,9 +45,7 @@ public abstract class DatabaseContextBase : DbContext
 
     public static void ReleaseDatabaseContext(string path)
     {
-        // Removes the entry only; the removed context is not disposed here, so the caller must
-        // dispose it.
-        _dbContexts.TryRemove(path, out _);
+        if (_dbContexts.TryRemove(path, out var context)) context.Dispose();
     }
 
     public override void Dispose()
