@@ -110,7 +110,7 @@ namespace ElvoRo.Services
          if (File.Exists(DefaultDbPath)) // Db exists
          {
             DatabaseContextBase.ReleaseDatabaseContext(DefaultDbPath); // force release of dbContext to enable deletion of database
-            SqliteConnection.ClearAllPools(); // pooled handles would reopen the deleted file
+            SqliteConnection.ClearAllPools(); // no pooled connection stays on the deleted file
             File.Delete(DefaultDbPath);
             // The WAL and its index go with the file, else a new file at this path reads them back.
             File.Delete(DefaultDbPath + "-wal");
