@@ -274,7 +274,7 @@ public partial class App : Application, IApplication
         }
     }
 
-    protected override void OnStart()
+    protected override async void OnStart()
     {
         var localisationService = GetService<ILocalisationService>()!;
 
@@ -288,14 +288,20 @@ public partial class App : Application, IApplication
         
         InitializeLazySingletonServicesByVersion(registeredVersion);
         
-        var task = Task.Run(async () =>
+        bool isLoggedIn;
+        try
         {
             await TrySetBackend();
             await CustomizationService.SetBrandingFromSecureStorageAsync();
-            return await TryLoginAsync();
-        }).Result;
+            isLoggedIn = await TryLoginAsync();
+        }
+        catch (Exception ex)
+        {
+            GetService<ILogger<App>>()?.LogWarning(ex, "OnStart login");
+            isLoggedIn = false;
+        }
 
-        if (task == false)
+        if (isLoggedIn == false)
         {
             MainPage = new Views.LoginPage();
             return;
