@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
@@ -166,7 +167,7 @@ namespace ElvoRo.MarkupExtension
                         return new FontSizeConverter().ConvertFrom(value);
                     }
 
-                    return Convert.ToDouble(value);
+                    return Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 }
             }
 
@@ -182,7 +183,7 @@ namespace ElvoRo.MarkupExtension
             {
                 case "auto": return GridLength.Auto;
                 case "*": return GridLength.Star;
-                default: return new GridLength(Convert.ToDouble(value));
+                default: return new GridLength(Convert.ToDouble(value, CultureInfo.InvariantCulture));
             }
         }
 
@@ -190,7 +191,7 @@ namespace ElvoRo.MarkupExtension
         {
             // Comma separated parts: 1 value is uniform, 2 are horizontal and vertical, 4 are
             // left, top, right, bottom. Other counts give zero thickness.
-            var split = value.ToString().Split(',').Select(double.Parse).ToList();
+            var split = value.ToString().Split(',').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToList();
             switch (split.Count)
             {
                 case 1: return new Thickness(split[0]);
