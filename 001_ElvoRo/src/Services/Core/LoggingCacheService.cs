@@ -13,8 +13,8 @@ namespace ElvoRo.Services.Core
         private static readonly string _personalFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
         private static readonly string _loggingCachePath = Path.Combine(_personalFolderPath, "LoggingCache.txt");
         /// <summary>
-        /// Loaded once when the type is first used. A corrupt file makes the type initializer
-        /// throw, and every later access to this class then fails.
+        /// Loaded once when the type is first used. A missing, empty or corrupt file yields
+        /// default values.
         /// </summary>
         private static readonly LoggingCacheData _loggingCacheData = TryGetDataFromFile();
 
@@ -22,9 +22,17 @@ namespace ElvoRo.Services.Core
         {
             if (File.Exists(_loggingCachePath))
             {
-                var serializationService = new SerializationService();
+                try
+                {
+                    var serializationService = new SerializationService();
 
-                return serializationService.Deserialize<LoggingCacheData>(File.ReadAllText(_loggingCachePath));
+                    return serializationService.Deserialize<LoggingCacheData>(File.ReadAllText(_loggingCachePath))
+                        ?? new LoggingCacheData();
+                }
+                catch (Exception)
+                {
+                    return new LoggingCacheData();
+                }
             }
 
             return new LoggingCacheData();
