@@ -47,9 +47,9 @@ namespace ElvoRo.Services.Core
             var lockTaken = false;
             try
             {
-                // This is a blocking Wait, so the calling thread is held until the lock is free;
-                // on the UI thread that can freeze the screen for up to the timeout.
-                lockTaken = _lockTransaction.Wait(TimeSpan.FromSeconds(MaxWaitingTimeoutInseconds));
+                // This is an asynchronous wait, so the calling thread is not held while the lock is busy;
+                // on the UI thread the screen stays responsive until the lock is free or the timeout passes.
+                lockTaken = await _lockTransaction.WaitAsync(TimeSpan.FromSeconds(MaxWaitingTimeoutInseconds));
                 if (!lockTaken)
                 {
                     // Thrown inside the try while lockTaken is false, so finally does not release
