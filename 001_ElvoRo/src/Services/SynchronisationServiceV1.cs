@@ -84,7 +84,7 @@ public class SynchronisationServiceV1 : ISynchronisationService
 			// The lock is static, so only one sync runs per process across all instances. If it
 			// cannot be taken within 60 seconds, or the app may not sync, the method returns false
 			// without syncing.
-			if (CanAppSynchronize && _lockSync.Wait(TimeSpan.FromSeconds(60)))
+			if (CanAppSynchronize && await _lockSync.WaitAsync(TimeSpan.FromSeconds(60)))
 			{
 				// Set only after Wait succeeds, so the finally block releases the semaphore only
 				// when this call holds it.
