@@ -81,7 +81,7 @@ public class SynchronisationServiceV2 : ISynchronisationService
             // The lock is tried only when syncing is allowed, and lockTaken is assigned inside the
             // condition so that finally releases only a lock that was really acquired. If the wait
             // gives up after 60 seconds, the method returns false without syncing.
-            if (CanAppSynchronize && (lockTaken = _lockSync.Wait(TimeSpan.FromSeconds(60))))
+            if (CanAppSynchronize && (lockTaken = await _lockSync.WaitAsync(TimeSpan.FromSeconds(60))))
             {
                 return await DoSynchronizeAsync();
             }
