@@ -115,17 +115,17 @@ namespace ElvoRo.ViewModels
             // controls.
             await Application.Current!.Dispatcher.DispatchAsync(() =>
             {
-                // Address is dereferenced without a null check; a failure is logged and leaves the
+                // A missing address leaves its fields empty; a failure is logged and leaves the
                 // fields set up to that point.
                 try
                 {
                     CustomerTitle = customer.Title;
                     FirstName = customer.FirstName;
                     LastName = customer.LastName;
-                    StreetAndNo = customer.Address.StreetAndNo;
-                    ZipCode = customer.Address.Zip;
-                    City = customer.Address.City;
-                    Country = customer.Address.Country;
+                    StreetAndNo = customer.Address?.StreetAndNo;
+                    ZipCode = customer.Address?.Zip;
+                    City = customer.Address?.City;
+                    Country = customer.Address?.Country;
                     PhoneNumber = customer.Communication?.TelephoneHome;
                     MobileNumber = customer.Communication?.TelephoneMobile;
                     Email = customer.Communication?.Email;
@@ -306,21 +306,21 @@ namespace ElvoRo.ViewModels
         }
 
         /// <summary>
-        /// Throws if called before Initialize has set the backup customer.
+        /// A missing backup customer or address is compared as empty old values.
         /// </summary>
         private string CompareDifferencesAndCreateMessage()
         {
             var sb = new StringBuilder();
-            sb.Append(CreateMessageContent(_backupCustomer!.Title, _customerTitle, Labels.CustomerTitle));
-            sb.Append(CreateMessageContent(_backupCustomer.FirstName, _firstName, Labels.FirstName));
-            sb.Append(CreateMessageContent(_backupCustomer.LastName, _lastName, Labels.LastName));
-            sb.Append(CreateMessageContent(_backupCustomer.Address.StreetAndNo, _streetAndNo, Labels.StreetAndNo));
-            sb.Append(CreateMessageContent(_backupCustomer.Address.Zip, _zipCode, Labels.ZipCode));
-            sb.Append(CreateMessageContent(_backupCustomer.Address.City, _city, Labels.City));
-            sb.Append(CreateMessageContent(_backupCustomer.Address.Country, _country, Labels.Country));
-            sb.Append(CreateMessageContent(_backupCustomer.Communication?.TelephoneHome, _phoneNumber, Labels.PhoneNumber));
-            sb.Append(CreateMessageContent(_backupCustomer.Communication?.TelephoneMobile, _mobileNumber, Labels.MobileNumber));
-            sb.Append(CreateMessageContent(_backupCustomer.Communication?.Email, _email, Labels.Email));
+            sb.Append(CreateMessageContent(_backupCustomer?.Title, _customerTitle, Labels.CustomerTitle));
+            sb.Append(CreateMessageContent(_backupCustomer?.FirstName, _firstName, Labels.FirstName));
+            sb.Append(CreateMessageContent(_backupCustomer?.LastName, _lastName, Labels.LastName));
+            sb.Append(CreateMessageContent(_backupCustomer?.Address?.StreetAndNo, _streetAndNo, Labels.StreetAndNo));
+            sb.Append(CreateMessageContent(_backupCustomer?.Address?.Zip, _zipCode, Labels.ZipCode));
+            sb.Append(CreateMessageContent(_backupCustomer?.Address?.City, _city, Labels.City));
+            sb.Append(CreateMessageContent(_backupCustomer?.Address?.Country, _country, Labels.Country));
+            sb.Append(CreateMessageContent(_backupCustomer?.Communication?.TelephoneHome, _phoneNumber, Labels.PhoneNumber));
+            sb.Append(CreateMessageContent(_backupCustomer?.Communication?.TelephoneMobile, _mobileNumber, Labels.MobileNumber));
+            sb.Append(CreateMessageContent(_backupCustomer?.Communication?.Email, _email, Labels.Email));
             // Comments have no stored value, so any non-null comment is always included.
             sb.Append(CreateMessageContent(null, _comments, Labels.Comments));
             return sb.ToString();
