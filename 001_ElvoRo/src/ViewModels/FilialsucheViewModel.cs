@@ -65,8 +65,8 @@ namespace ElvoRo.ViewModels
         }
 
         /// <summary>
-        /// Matches categories by equality only, so a branch flagged with two categories shows only
-        /// under Alle, not under either single one.
+        /// Matches categories by flag, so a branch flagged with two categories shows under Alle
+        /// and under either single one.
         /// </summary>
         private void FilterFiliale()
         {
@@ -74,7 +74,7 @@ namespace ElvoRo.ViewModels
             if (SelectedCategorie == Kategorie.Alle)
                 Filiale = new ObservableCollection<Filial>(_filialeBackup!);
             else
-                Filiale = new ObservableCollection<Filial>(_filialeBackup!.Where(x => x.Kategorie == SelectedCategorie));
+                Filiale = new ObservableCollection<Filial>(_filialeBackup!.Where(x => x.Kategorie.HasFlag(SelectedCategorie)));
         }
 
         private async Task ExecuteLoadItemsCommand()
@@ -121,8 +121,8 @@ namespace ElvoRo.ViewModels
                         Kategorie = Kategorie.RaumOWL | Kategorie.Kinderhörzentrum,
                     },
                 };
-                // Shows the full list; the selected category is not applied here.
-                Filiale = new ObservableCollection<Filial>(_filialeBackup);
+                // Shows the list with the selected category applied.
+                FilterFiliale();
             }
             catch (Exception ex)
             {
