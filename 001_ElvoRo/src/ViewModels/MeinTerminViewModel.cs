@@ -195,9 +195,11 @@ public class MeinTerminViewModel : ViewModelBase
         try
         {
             var appointment = await _appointmentService().GetAppointmentAsync(unitOfWork, _appointmentId);
+            // The branch is read here, while the shared unit of work is still open.
+            var branch = appointment == null ? null : await _branchService().GetBranchAsync(unitOfWork, appointment.BranchId);
             // The view-model state is changed on the main thread because bindings observe it.
             // Exceptions are caught inside the lambda because nothing awaits it.
-            MainThread.BeginInvokeOnMainThread(async () =>
+            MainThread.BeginInvokeOnMainThread(() =>
             {
                 try
                 {
@@ -227,8 +229,6 @@ public class MeinTerminViewModel : ViewModelBase
                     // method.
                     if (DateTime.UtcNow < appointment.Start)
                         IsAddAppointmentVisible = true;
-
-                    var branch = await _branchService().GetBranchAsync(unitOfWork, appointment.BranchId);
 
                     if (branch == null)
                         return;
