@@ -200,7 +200,7 @@ public class MeineDokumenteViewModel : ViewModelBase
         var selectedOption = await DisplayFilterDialog();
 
         // The cancel button label is upper-cased in the sheet, so the comparison ignores case.
-        if (selectedOption.Equals(Labels.Cancel, StringComparison.CurrentCultureIgnoreCase))
+        if (selectedOption == null || selectedOption.Equals(Labels.Cancel, StringComparison.CurrentCultureIgnoreCase))
         {
             return;
         }
