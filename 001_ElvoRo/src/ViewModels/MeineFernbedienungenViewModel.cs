@@ -54,7 +54,14 @@ public class MeineFernbedienungenViewModel : ViewModelBase
     /// <param name="installedApp"></param>
     private async Task OpenApp(InstalledApp installedApp)
     {
-        await _fernbedienungService.StartAppAsync(installedApp);
+        try
+        {
+            await _fernbedienungService.StartAppAsync(installedApp);
+        }
+        catch (Exception ex)
+        {
+            _logger?.LogError(ex, "Fehler in StartAppAsync");
+        }
     }
 
     /// <summary>
