@@ -98,18 +98,18 @@ public class SettingsViewModel : ViewModelBase
             {
                 _localisationService.CurrentCulture = culture;
 
-                // Sprache in einem anderen Thread umschalten.
+                // Sprache verzögert auf dem UI-Thread umschalten.
                 // Hintergrund: Es wird in der überschriebenen
                 // OnAppearing-Methode die aufrufende View
                 // nach erfolgreicher Logik geschlossen;
                 // verursacht hiermit den Fehler:
                 // "'Nested navigations are not supported.."
-                Task.Run(() =>
+                Application.Current!.Dispatcher.Dispatch(() =>
                 {
                     OnPropertyChanged(nameof(SelectedLanguage));
                     // Recreating the shell rebuilds every page in the new culture.
                     Application.Current!.MainPage = new AppShell();
-                }).Wait();
+                });
             }
         }
     }
