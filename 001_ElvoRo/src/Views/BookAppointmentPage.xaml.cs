@@ -19,11 +19,12 @@ public partial class BookAppointmentPage : BaseContentPage<BookAppointmentViewMo
 
     private async void WebviewNavigating(object sender, WebNavigatingEventArgs e)
     {
+        var redirectTask = TryRedirectToExternBrowser(e);
         await _viewModel.DisplayAwaiterAsync();
         // Hides the indicator after 1.5 s even if Navigated never fires, such as when the
         // navigation is cancelled.
         Task.Run(async () => { await Task.Delay(1500); _viewModel.HideAwaiter(); });
-        await TryRedirectToExternBrowser(e);
+        await redirectTask;
     }
     private async Task TryRedirectToExternBrowser(WebNavigatingEventArgs e)
     {
@@ -41,8 +42,8 @@ public partial class BookAppointmentPage : BaseContentPage<BookAppointmentViewMo
         {
             _viewModel.HideAwaiter();
             _lastUrlCall = e.Url;
-            await Browser.OpenAsync(e.Url);
             e.Cancel = true;
+            await Browser.OpenAsync(e.Url);
         }
     }
 
