@@ -32,7 +32,7 @@ public abstract class DatabaseContextBase : DbContext
 
         // One context per path: a later call with another password still returns the cached
         // instance.
-        return (DatabaseContextV1)_dbContexts.GetOrAdd(path, _ => new DatabaseContextV1(password, path));
+        return (DatabaseContextV1)_dbContexts.GetOrAdd(path ?? SqlLiteConnectionManager.DefaultPath, _ => new DatabaseContextV1(password, path));
     }
 
     public static DatabaseContextV2 GetDatabaseContextV2(string password, string path)
@@ -40,7 +40,7 @@ public abstract class DatabaseContextBase : DbContext
         if (password == null && path == null)
             return (DatabaseContextV2)_dbContexts.GetOrAdd(SqlLiteConnectionManager.DefaultPath, _ => throw new NullReferenceException("Datenbank nicht initializiert!"));
 
-        return (DatabaseContextV2)_dbContexts.GetOrAdd(path, _ => new DatabaseContextV2(password, path));
+        return (DatabaseContextV2)_dbContexts.GetOrAdd(path ?? SqlLiteConnectionManager.DefaultPath, _ => new DatabaseContextV2(password, path));
     }
 
     public static void ReleaseDatabaseContext(string path)
