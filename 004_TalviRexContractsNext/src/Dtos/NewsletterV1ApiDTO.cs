@@ -29,7 +29,7 @@ namespace TalviRex.Contracts.Next.Dtos
         /// Content
         /// </summary>
         [Required(ErrorMessage = "Bitte geben Sie einen Text ein.", AllowEmptyStrings = true)]
-        [StringLength(10_000, MinimumLength = 1, ErrorMessage = "Es muss ein Inhalt angegeben werden.")]
+        [StringLength(1_000_000, MinimumLength = 1, ErrorMessage = "Es muss ein Inhalt angegeben werden.")]
         public string Content { set; get; }
 
         /// <summary>
