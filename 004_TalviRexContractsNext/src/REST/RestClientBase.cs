@@ -262,7 +262,8 @@ public abstract class RestClientBase
     #endregion
 
     /// <summary>
-    /// A call that throws UnauthorizedAccessException triggers DoLoginAsync and one more attempt
+    /// A call that throws UnauthorizedAccessException, or an authenticated call answered with 401,
+    /// triggers DoLoginAsync and one more attempt
     /// with allowRetry false, so a second failure propagates instead of looping.
     /// </summary>
     private async Task<TResult> ExecuteQueryAsync<TResult>(Func<HttpClient, Task<TResult>> query, bool needAuthentication, bool allowRetry = true)
@@ -276,7 +277,8 @@ public abstract class RestClientBase
             // catch, which logs and rethrows it.
             return await query.Invoke(httpClient);
         }
-        catch (UnauthorizedAccessException) when (allowRetry)
+        catch (Exception e) when (allowRetry && (e is UnauthorizedAccessException
+                                                 || (needAuthentication && e is RestException { StatusCode: HttpStatusCode.Unauthorized })))
         {
             _logger?.LogDebug("UnauthorizedAccessException: try once to authenticate again...");
             await DoLoginAsync();
@@ -433,8 +435,8 @@ public abstract class RestClientBase
             httpClient.Timeout = TimeSpan.FromSeconds(RequestTimeoutInSeconds);
         }
         
-        // With no token the request is sent without an Authorization header; a resulting 401 only
-        // triggers re-login if it surfaces as UnauthorizedAccessException.
+        // With no token the request is sent without an Authorization header; a resulting 401
+        // triggers re-login when the request needs authentication.
         if (needAuthentication && !string.IsNullOrWhiteSpace(_bearerToken))
         {
             httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", _bearerToken);
