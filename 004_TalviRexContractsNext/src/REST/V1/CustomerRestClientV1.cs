@@ -13,8 +13,8 @@ using System.Threading.Tasks;
 namespace TalviRex.Contracts.Next.REST.V1
 {
     /// <summary>
-    /// Client for the customer-facing endpoints. The customer and device ids are kept per instance,
-    /// but the registration token is static, so it is shared by every instance in the process.
+    /// Client for the customer-facing endpoints. The customer id, device id and registration token
+    /// are kept per instance.
     /// </summary>
     public sealed class CustomerRestClientV1 : RestClientBase, ICustomerRestClientV1
     {
@@ -22,10 +22,10 @@ namespace TalviRex.Contracts.Next.REST.V1
         private Guid _customerId;
         private Guid _deviceId;
         /// <summary>
-        /// Static field: a login on one instance changes the token that a later DoLoginAsync on any
-        /// other instance sends.
+        /// Instance field: a login on this instance sets the token that a later DoLoginAsync on this
+        /// instance sends.
         /// </summary>
-        private static string _registrationToken;
+        private string _registrationToken;
         #endregion members
 
         #region constructors
@@ -129,7 +129,7 @@ namespace TalviRex.Contracts.Next.REST.V1
 
         /// <summary>
         /// Called by the base class when it needs a login. It sends the stored customer id, device
-        /// id and the shared registration token without a bearer header.
+        /// id and the stored registration token without a bearer header.
         /// </summary>
         protected override async Task DoLoginAsync()
         {
