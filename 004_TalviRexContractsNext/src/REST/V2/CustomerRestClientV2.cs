@@ -16,10 +16,10 @@ namespace TalviRex.Contracts.Next.REST.V2
         private Guid _customerId;
         private Guid _deviceId;
         /// <summary>
-        /// Static, so the registration token is shared by every instance of this client; a login on
-        /// one instance replaces the token any other instance would send on its next login.
+        /// Instance field: a login on this instance sets the token that a later DoLoginAsync on this
+        /// instance sends.
         /// </summary>
-        private static string _registrationToken;
+        private string _registrationToken;
         protected override string ApiVersion => "api/v2";
         private const string _deviceUri = "Devices";
         private const string _documentsUri = "Documents";
