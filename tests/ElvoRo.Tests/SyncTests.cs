@@ -19,6 +19,8 @@ public class SyncTests(RegisteredPhone registered) : IClassFixture<RegisteredPho
     public async Task AShopsNewAppointment_ShowsAfterARefresh_AndGoesAfterThePushOfItsDeletion()
     {
         var id = Guid.NewGuid();
+        // A logging cache left empty, as a crash while writing it leaves it, must not stop the sync.
+        File.WriteAllText(Path.Combine(_phone, "Documents", "LoggingCache.txt"), "");
         var screen = await Run([.. OpenAppointments(), "wait Meine Termine",
             () => Change(shop => shop.Create("Appointments", Appointment(id))), "refresh", "wait Neuer Termin"]);
         Assert.Contains("Neuer Termin", screen);
