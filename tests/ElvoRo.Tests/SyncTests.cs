@@ -22,8 +22,10 @@ public class SyncTests(RegisteredPhone registered) : IClassFixture<RegisteredPho
         // A logging cache left empty, as a crash while writing it leaves it, must not stop the sync.
         File.WriteAllText(Path.Combine(_phone, "Documents", "LoggingCache.txt"), "");
         var screen = await Run([.. OpenAppointments(), "wait Meine Termine",
-            () => Change(shop => shop.Create("Appointments", Appointment(id))), "refresh", "wait Neuer Termin"]);
+            // The shop's server also forgets the phone's session, as a restart does: the refresh logs in again.
+            () => Change(shop => { registered.Store.Sessions.Clear(); shop.Create("Appointments", Appointment(id)); }), "refresh", "wait Neuer Termin"]);
         Assert.Contains("Neuer Termin", screen);
+        Assert.DoesNotContain("Nicht erschienen", screen);
 
         var after = await Run([.. OpenAppointments(), "wait Neuer Termin",
             () => Change(shop => registered.Store.Delete("Appointments", id)), "push Sie haben einen neuen Termin.", $"wait {Labels.NoUpcomingAppointment}"]);
