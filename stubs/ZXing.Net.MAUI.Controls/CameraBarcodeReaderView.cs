@@ -7,7 +7,9 @@ namespace ZXing.Net.Maui.Controls
         public static readonly BindableProperty IsDetectingProperty =
             BindableProperty.Create(nameof(IsDetecting), typeof(bool), typeof(CameraBarcodeReaderView), true);
 
-        private readonly BarcodeReaderGeneric _reader = new();
+        // QR codes only, the codes the app scans: with every format on, about one valid QR frame
+        // in a hundred decodes to nothing.
+        private readonly BarcodeReaderGeneric _reader = new() { Options = { PossibleFormats = [BarcodeFormat.QR_CODE] } };
 
         public event EventHandler<BarcodeDetectionEventArgs>? BarcodesDetected;
 
