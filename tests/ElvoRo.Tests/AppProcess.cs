@@ -30,7 +30,7 @@ public static class AppProcess
         // The app's own output folder: the test folder also holds the web server's framework choices.
         var testOutput = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
         var app = Path.Combine(testOutput.Parent!.Parent!.Parent!.Parent!.Parent!.FullName,
-            "001_ElvoRo", "bin", testOutput.Parent.Name, testOutput.Name, Path.GetFileName(typeof(App).Assembly.Location));
+            "ElvoRo", "bin", testOutput.Parent.Name, testOutput.Name, Path.GetFileName(typeof(App).Assembly.Location));
         var start = new ProcessStartInfo("dotnet", $"\"{app}\"")
         {
             RedirectStandardInput = true,
