@@ -339,8 +339,7 @@ public partial class App : Application, IApplication
     private static async Task<bool> TryLoginAsync()
     {
         var loginService = GetService<ILoginService>()!;
-        var login = await loginService.TryLoginAsync();
-        return login;
+        return await loginService.TryLoginAsync();
     }
 
     protected override void OnSleep()

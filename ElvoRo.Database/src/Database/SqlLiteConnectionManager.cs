@@ -51,8 +51,7 @@ public class SqlLiteConnectionManager
 
     public SqliteConnection GetConnection()
     {
-        var databasePath = GetSqlLiteConnectionString(); ;
-        var connection = new SqliteConnection(databasePath);
+        var connection = new SqliteConnection(GetSqlLiteConnectionString());
         // The caller owns the opened connection and must dispose it.
         connection.Open();
         return connection;
@@ -71,8 +70,7 @@ public class SqlLiteConnectionManager
             DataSource = DatabasePath
         };
 
-       var connectionString = connectionStringBuilder.ToString();
-       return connectionString;
+       return connectionStringBuilder.ToString();
     }
 
 

@@ -34,7 +34,7 @@ namespace ElvoRo.Database;
             // deadlocks until the timeout.
             if (!lockUnitOfWork.Wait(_timeoutUnitOfWorkConcurrency))
             {
-                throw new Exception($"Datenbank Concurency"); ;
+                throw new Exception($"Datenbank Concurency");
             }
         System.Diagnostics.Debug.WriteLine(
             $"{this.GetType().Name}: Unit of work instance created, database is locked.");

@@ -43,7 +43,7 @@ public class AppointmentServiceV1 : IAppointmentService
         foreach (AppointmentEntity entity in appointmentEntities)
         {
             Appointment appointment = _mapperService.Map<Appointment>(entity);
-            appointment.Address = await GetBranchAddress(unitOfWork, entity.BranchId, branchAddresses); ;
+            appointment.Address = await GetBranchAddress(unitOfWork, entity.BranchId, branchAddresses);
             appointments.Add(appointment);
         }
 
@@ -60,7 +60,7 @@ public class AppointmentServiceV1 : IAppointmentService
         foreach (AppointmentEntity entity in appointmentEntities)
         {
             Appointment appointment = _mapperService.Map<Appointment>(entity);
-            appointment.Address = await GetBranchAddress(unitOfWork, entity.BranchId, branchAddresses); ;
+            appointment.Address = await GetBranchAddress(unitOfWork, entity.BranchId, branchAddresses);
             appointments.Add(appointment);
         }
 
