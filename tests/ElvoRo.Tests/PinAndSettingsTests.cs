@@ -30,8 +30,11 @@ public class PinAndSettingsTests(RegisteredPhone registered) : IClassFixture<Reg
     [Fact]
     public async Task PausingNotifications_ReachesTheServer_AndResumingActivatesThemAgain()
     {
+        // A language saved earlier is restored at the start: the pause date reads in English.
+        File.WriteAllText(Path.Combine(_phone, "Documents", "MeinHörenLanguage.txt"), "en");
         var settings = OpenSettings();
-        await Run([.. settings, "tap Bearbeiten", "wait Abbrechen", "answer Für 1 Woche pausieren", "wait Pausiert bis"]);
+        var paused = await Run([.. settings, "tap Bearbeiten", "wait Abbrechen", "answer Für 1 Woche pausieren", "wait Pausiert bis"]);
+        Assert.Matches(@"Pausiert bis \d{1,2}/\d{1,2}/\d{4}", paused);
         Assert.NotEqual(JTokenType.Null, registered.Device()["PauseNotificationTill"]!.Type);
 
         var screen = await Run([.. settings, "tap Bearbeiten", "wait Abbrechen", "answer Benachrichtigungen aktivieren", $"wait {Labels.PushNotificationActive}"]);

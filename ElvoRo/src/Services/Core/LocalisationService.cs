@@ -16,9 +16,9 @@ namespace ElvoRo.Services.Core
         public bool IsLanguageChoiceAvailable { get; set; }
         
         /// <summary>
-        /// Culture is applied as "de" first. The saved or installed culture is then attempted, but
-        /// it goes through the CurrentCulture setter, which does nothing while
-        /// IsLanguageChoiceAvailable is false. So at construction the culture stays "de".
+        /// Culture is applied as "de" first. A saved culture is then restored directly; the
+        /// installed culture goes through the CurrentCulture setter, which does nothing while
+        /// IsLanguageChoiceAvailable is false, so without a saved one the culture stays "de".
         /// </summary>
         public LocalisationService()
         {
@@ -83,7 +83,7 @@ namespace ElvoRo.Services.Core
             {
                 // The file content goes straight to the CultureInfo constructor, so an invalid
                 // name there throws out of the constructor.
-                CurrentCulture = new CultureInfo(File.ReadAllText(_meinHörenLanguagePath));
+                ChangeCurrentCultureInfo(new CultureInfo(File.ReadAllText(_meinHörenLanguagePath)));
             }
             else
             {
