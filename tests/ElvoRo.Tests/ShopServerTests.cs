@@ -67,6 +67,15 @@ public class ShopServerTests : IAsyncLifetime
         await branch.DeleteAppointmentAsync(appointmentId);
         var third = await Sync(customer, deviceId, second.LastSyncFromServer);
         Assert.Equal(appointmentId, Assert.Single(third.AppointmentChanges.DeletedIds));
+
+        // Another customer's login on the same client replaces the session.
+        var otherId = Guid.NewGuid();
+        await branch.PostCustomerAsync(new CustomerCreateV2ApiDTO { Id = otherId, FirstName = "Max", LastName = "Muster" });
+        var otherToken = _store.Accounts[otherId].RegistrationToken;
+        var otherDevice = Guid.NewGuid();
+        await customer.PostDeviceAsync(new DeviceCreateV1ApiDTO { Id = otherDevice, RegistrationToken = otherToken });
+        await customer.LoginCustomerAsync(otherId, otherDevice, otherToken);
+        Assert.Equal("Max", (await Sync(customer, otherDevice, DateTime.MinValue)).Customer.FirstName);
     }
 
     [Fact]

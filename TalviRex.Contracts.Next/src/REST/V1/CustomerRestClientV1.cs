@@ -49,9 +49,9 @@ namespace TalviRex.Contracts.Next.REST.V1
         /// <returns>Bearer token string</returns>
         public async Task<string> LoginCustomerAsync(Guid customerId, Guid deviceId, string registratonToken)
         {
-            // An existing authenticated session wins. New ids and token passed here are ignored
-            // until the session ends, and the current bearer token is returned unchanged.
-            if (!IsAuthenticated())
+            // An existing authenticated session is kept for the same ids and token; other ids or
+            // another token log in again and replace it.
+            if (!IsAuthenticated() || customerId != _customerId || deviceId != _deviceId || registratonToken != _registrationToken)
             {
                 // The credentials are stored before the call because DoLoginAsync reads them from
                 // fields, not from parameters.
@@ -61,7 +61,7 @@ namespace TalviRex.Contracts.Next.REST.V1
                 await DoLoginAsync();
             }
             // The result is whatever _bearerToken holds after the branch, including a token from
-            // an earlier login.
+            // an earlier login with the same credentials.
             return _bearerToken;
         }
 

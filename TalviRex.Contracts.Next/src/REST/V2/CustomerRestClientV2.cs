@@ -36,10 +36,9 @@ namespace TalviRex.Contracts.Next.REST.V2
         ) { }
         public async Task<string> LoginCustomerAsync(Guid customerId, Guid deviceId, string registratonToken)
         {
-            // Ids and token are stored only when not already authenticated, so a later call with a
-            // different customer returns the existing bearer token unchanged and does not log in
-            // again.
-            if (!this.IsAuthenticated())
+            // Ids and token are stored when not authenticated or when they differ from the session's,
+            // so a later call with a different customer logs in again and replaces the bearer token.
+            if (!this.IsAuthenticated() || customerId != _customerId || deviceId != _deviceId || registratonToken != _registrationToken)
             {
                 _customerId = customerId;
                 _deviceId = deviceId;
