@@ -16,7 +16,7 @@ public class DocumentMetadataEntityV2
     /// <summary>
     /// The date and time until which the document is available.
     /// </summary>
-    public DateTime AvailableUntil { get; set; }
+    public DateTime? AvailableUntil { get; set; }
 
     /// <summary>
     /// The category of the document.
